@@ -1,0 +1,10 @@
+namespace FenbeVio
+{
+    abstract class EffectBaseRALLEREX : RALLEREXUtility.EffectBaseClass
+    {
+        public override string Author()
+        {
+            return "ZenriVel";
+        }
+    }
+}
