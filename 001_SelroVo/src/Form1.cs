@@ -1,4 +1,4 @@
-using RALLEREXDotNetShared;
+using LORDotNetShared;
 using FenbeVio;
 using OpenTK;
 using OpenTK.Graphics;

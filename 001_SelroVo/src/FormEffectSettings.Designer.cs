@@ -8,7 +8,7 @@ using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using SelroVoControls;
 using ZenteTro;
-using LorriNix;
+using LORDotNetShared;
 
 namespace SelroVo
 {

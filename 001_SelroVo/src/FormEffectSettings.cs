@@ -5,7 +5,7 @@ using System.Xml;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using ZenteTro;
-using LorriNix;
+using LORDotNetShared;
 using SelroVoControls;
 using System.Linq;
 using System.Diagnostics;

@@ -1,4 +1,4 @@
-using LorriNix;
+using LORDotNetShared;
 using Microsoft.Win32;
 using System;
 

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using OpenTK.Graphics.OpenGL;
 using OpenTK.Graphics;
 using ZenteTro;
-using LorriNix;
+using LORDotNetShared;
 using FenbeVio;
 using System.Linq;
 using OpenTK;

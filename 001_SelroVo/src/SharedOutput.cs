@@ -5,7 +5,7 @@ using ZenteTro;
 using System.ComponentModel;
 using System.Drawing;
 using OpenTK.Graphics.OpenGL;
-using LorriNix;
+using LORDotNetShared;
 
 namespace SelroVo
 {

@@ -1,6 +1,6 @@
 namespace FenbeVio
 {
-    abstract class EffectBaseRALLEREX : RALLEREXUtility.EffectBaseClass
+    abstract class EffectBaseLOR : EffectBaseClass
     {
         public override string Author()
         {

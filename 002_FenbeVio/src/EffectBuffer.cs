@@ -296,7 +296,7 @@ namespace FenbeVio
             return ColorUtils.Get2ColorBlend(c1, c2, c2ratio);
         }
 
-        public void SetColorBlend(int x, int y, double n, bool circular)
+        public void SetColorBlend(int x, int y, double n, bool circular = false)
         {
             SetColor(x, y, GetMultiColorBlend(n, circular));
         }

@@ -2,11 +2,10 @@ using System;
 using System.Drawing;
 using RiffLib;
 using System.IO;
-using RALLEREXUtility;
 
 namespace FenbeVio
 {
-    sealed class EffectMovie : EffectBaseRALLEREX
+    sealed class EffectMovie : EffectBaseLOR
     {
         private string LastFileName = string.Empty;
         private AviReader reader;

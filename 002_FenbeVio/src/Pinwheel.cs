@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 
 namespace FenbeVio
 {
-    public enum PinwheelColorMode { inner_and_outer, color_per_arm };
 
     sealed class EffectPinwheel : EffectBaseLOR
     {

@@ -5,7 +5,6 @@ using LORDotNetShared;
 
 namespace FenbeVio
 {
-    public enum SpiralDirection { left_to_right, right_to_left };
 
     sealed class EffectSpirals : EffectBaseLOR
     {

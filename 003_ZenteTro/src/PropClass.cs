@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using LorriNix;
+using LORDotNetShared;
 using System.Xml.Serialization;
 using System.Linq;
 
@@ -117,12 +117,58 @@ namespace ZenteTro
 
         }
 
-        public void SetChannel(int idx, WelviNo devtype, int netnum, byte unitnum, int circuit)
+        public void SetChannel(int idx, LORDeviceType devtype, int netnum, byte unitnum, int circuit)
         {
             Channels[idx].devtype = devtype;
             Channels[idx].netnum = netnum;
             Channels[idx].unitnum = unitnum;
             Channels[idx].circuit = (short)circuit;
         }
+    }
+
+    public class PropClass : SharedObjectBase, IPropOrGroup
+    {
+        public PropClass()
+            : base()
+        {
+        }
+
+        public PropClass(string newid)
+            : base(newid)
+        {
+        }
+
+        public PropSequenceMethod SequenceMethod { get; set; }
+        public int BufferHt { get { throw new NotImplementedException("issue 3"); } }
+        public int BufferWi { get { throw new NotImplementedException("issue 3"); } }
+        [XmlIgnore]
+        public float propBoundaryLeft { get; private set; }
+        [XmlIgnore]
+        public float propBoundaryRight { get; private set; }
+        [XmlIgnore]
+        public float propBoundaryBottom { get; private set; }
+        [XmlIgnore]
+        public float propBoundaryTop { get; private set; }
+        public int EffectBulbSize { get; set; }
+        public bool IsFreeform { get; set; }
+        public double offsetX { get; set; }
+        public double offsetY { get; set; }
+        public double Radians { get { throw new NotImplementedException("issue 3"); } }
+        public double ScaleX { get; set; }
+        public double ScaleY { get; set; }
+        [XmlIgnore]
+        public List<PropNodeClass> NodeList { get; private set; }
+        public int TotalChannels() { throw new NotImplementedException("issue 3"); }
+        public byte CorrectLedBrightness(byte intensity) { throw new NotImplementedException("issue 3"); }
+        public PropStringType StringType { get; set; }
+        public PropShapeType ShapeType { get; set; }
+        public PropTraditionalType TraditionalType { get; set; }
+        [XmlIgnore]
+        public List<System.Drawing.Color> TraditionalColorList { get; private set; }
+        public int offsetR { get { throw new NotImplementedException("issue 3"); } }
+        public int offsetG { get { throw new NotImplementedException("issue 3"); } }
+        public int offsetB { get { throw new NotImplementedException("issue 3"); } }
+        public int PreviewBulbSize { get; set; }
+        public void Init() { throw new NotImplementedException("issue 3"); }
     }
 }

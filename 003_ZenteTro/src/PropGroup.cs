@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Linq;
 
-using LorriNix;
+using LORDotNetShared;
 using System.Xml.Serialization;
 
 namespace ZenteTro

@@ -1,0 +1,26 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using ZenteTro;
+
+namespace SelroVoControls
+{
+    public class PE_GroupBox : GroupBox
+    {
+        public Color BorderColor { get; set; }
+    }
+
+    public class PE_EffectSettings_Control : UserControl
+    {
+        public rgbEffectsClass EffectGenerator { get; set; }
+        public void UpdateUI() { throw new NotImplementedException("issue 8"); }
+        public bool IsNone { get { throw new NotImplementedException("issue 8"); } }
+    }
+
+    public class PE_Timeline_Control : UserControl
+    {
+        public int Pixel2Centisecond(int pixel) { throw new NotImplementedException("issue 6"); }
+        public int Centisecond2Pixel(int centisecond) { throw new NotImplementedException("issue 6"); }
+        public void VisibleTickRange(out int first, out int last) { throw new NotImplementedException("issue 6"); }
+    }
+}
