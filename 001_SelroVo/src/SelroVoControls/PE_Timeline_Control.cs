@@ -5,18 +5,6 @@ using ZenteTro;
 
 namespace SelroVoControls
 {
-    public class PE_GroupBox : GroupBox
-    {
-        public Color BorderColor { get; set; }
-    }
-
-    public class PE_EffectSettings_Control : UserControl
-    {
-        public rgbEffectsClass EffectGenerator { get; set; }
-        public void UpdateUI() { throw new NotImplementedException("issue 8"); }
-        public bool IsNone { get { throw new NotImplementedException("issue 8"); } }
-    }
-
     public class PE_Timeline_Control : UserControl
     {
         public int Pixel2Centisecond(int pixel) { throw new NotImplementedException("issue 6"); }

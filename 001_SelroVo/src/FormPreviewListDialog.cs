@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using ZenteTro;
+
+namespace SelroVo
+{
+    public class FormPreviewListDialog : Form
+    {
+    }
+}
