@@ -131,16 +131,89 @@ namespace ZenteTro
         public PropClass()
             : base()
         {
+            SetDefaults();
         }
 
         public PropClass(string newid)
             : base(newid)
         {
+            SetDefaults();
         }
 
+        private void SetDefaults()
+        {
+            SequenceMethod = PropSequenceMethod.PixelEditor;
+            StringType = PropStringType.RGB;
+            ShapeType = PropShapeType.Line;
+            StringCount = 1;
+            NodesPerString = 1;
+            ColorOrder = "RGB";
+            TraditionalColors = "White";
+            DeviceType = LORDeviceType.LOR;
+            Unit = 1;
+            StartCircuit = 1;
+            ScaleX = 1;
+            ScaleY = 1;
+            Gamma = 1;
+            EffectBulbSize = 1;
+            PreviewBulbSize = 2;
+            NodeList = new List<PropNodeClass>();
+            TraditionalColorList = new List<System.Drawing.Color>();
+        }
+
+        #region Saved settings
+
         public PropSequenceMethod SequenceMethod { get; set; }
-        public int BufferHt { get { throw new NotImplementedException("issue 3"); } }
-        public int BufferWi { get { throw new NotImplementedException("issue 3"); } }
+        public PropStringType StringType { get; set; }
+        public PropShapeType ShapeType { get; set; }
+        public PropTraditionalType TraditionalType { get; set; }
+
+        /// <summary>Line: strings end to end; Matrix: one column per string</summary>
+        public int StringCount { get; set; }
+        public int NodesPerString { get; set; }
+
+        /// <summary>Order of the colour channels of an RGB node, e.g. "RGB" or "GRB"</summary>
+        public string ColorOrder { get; set; }
+
+        /// <summary>Colours of a traditional node, comma separated (HTML colour names or #RRGGBB)</summary>
+        public string TraditionalColors { get; set; }
+
+        /// <summary>First channel of the prop; the others follow it on the same network and unit</summary>
+        public LORDeviceType DeviceType { get; set; }
+        public int Network { get; set; }
+        public byte Unit { get; set; }
+        public int StartCircuit { get; set; }
+
+        public bool IsFreeform { get; set; }
+        public double offsetX { get; set; }
+        public double offsetY { get; set; }
+        public double Rotation { get; set; }
+        public double ScaleX { get; set; }
+        public double ScaleY { get; set; }
+
+        /// <summary>LED brightness correction: output = 255 * (intensity / 255) ^ Gamma</summary>
+        public double Gamma { get; set; }
+
+        public int EffectBulbSize { get; set; }
+        public int PreviewBulbSize { get; set; }
+
+        #endregion
+
+        public double Radians
+        {
+            get { return Rotation * Math.PI / 180; }
+        }
+
+        public int BufferWi
+        {
+            get { return (ShapeType == PropShapeType.Matrix) ? StringCount : StringCount * NodesPerString; }
+        }
+
+        public int BufferHt
+        {
+            get { return (ShapeType == PropShapeType.Matrix) ? NodesPerString : 1; }
+        }
+
         [XmlIgnore]
         public float propBoundaryLeft { get; private set; }
         [XmlIgnore]
@@ -149,26 +222,92 @@ namespace ZenteTro
         public float propBoundaryBottom { get; private set; }
         [XmlIgnore]
         public float propBoundaryTop { get; private set; }
-        public int EffectBulbSize { get; set; }
-        public bool IsFreeform { get; set; }
-        public double offsetX { get; set; }
-        public double offsetY { get; set; }
-        public double Radians { get { throw new NotImplementedException("issue 3"); } }
-        public double ScaleX { get; set; }
-        public double ScaleY { get; set; }
+
         [XmlIgnore]
         public List<PropNodeClass> NodeList { get; private set; }
-        public int TotalChannels() { throw new NotImplementedException("issue 3"); }
-        public byte CorrectLedBrightness(byte intensity) { throw new NotImplementedException("issue 3"); }
-        public PropStringType StringType { get; set; }
-        public PropShapeType ShapeType { get; set; }
-        public PropTraditionalType TraditionalType { get; set; }
+
         [XmlIgnore]
         public List<System.Drawing.Color> TraditionalColorList { get; private set; }
-        public int offsetR { get { throw new NotImplementedException("issue 3"); } }
-        public int offsetG { get { throw new NotImplementedException("issue 3"); } }
-        public int offsetB { get { throw new NotImplementedException("issue 3"); } }
-        public int PreviewBulbSize { get; set; }
-        public void Init() { throw new NotImplementedException("issue 3"); }
+
+        public int offsetR { get { return ColorOrder.IndexOf('R'); } }
+        public int offsetG { get { return ColorOrder.IndexOf('G'); } }
+        public int offsetB { get { return ColorOrder.IndexOf('B'); } }
+
+        public int TotalChannels()
+        {
+            return NodeList.Sum(node => node.ChannelCount);
+        }
+
+        public byte CorrectLedBrightness(byte intensity)
+        {
+            return (byte)Math.Round(255 * Math.Pow(intensity / 255.0, Gamma));
+        }
+
+        /// <summary>
+        /// Builds NodeList from the saved settings: buffer position, screen position and channels of every node
+        /// </summary>
+        public void Init()
+        {
+            TraditionalColorList = TraditionalColors.Split(',').Select(c => System.Drawing.ColorTranslator.FromHtml(c.Trim())).ToList();
+
+            int chanPerNode;
+            if (StringType != PropStringType.Traditional)
+            {
+                chanPerNode = 3;
+            }
+            else if (TraditionalType == PropTraditionalType.Node)
+            {
+                chanPerNode = TraditionalColorList.Count;
+            }
+            else
+            {
+                chanPerNode = 1;
+            }
+
+            NodeList = new List<PropNodeClass>();
+            for (int s = 0; s < StringCount; s++)
+            {
+                for (int n = 0; n < NodesPerString; n++)
+                {
+                    PropNodeClass node;
+                    if (ShapeType == PropShapeType.Matrix)
+                    {
+                        node = new PropNodeClass(s, chanPerNode, s, n);
+                    }
+                    else
+                    {
+                        node = new PropNodeClass(s, chanPerNode, s * NodesPerString + n, 0);
+                    }
+
+                    //local coordinates -0.5..0.5, placed by rotation, scale and offset
+                    node.AppendScreenCoord((float)((node.BufferX + 0.5) / BufferWi - 0.5),
+                                           (float)((node.BufferY + 0.5) / BufferHt - 0.5));
+
+                    //RGBFlat: all nodes of a string share the string's channels
+                    int firstChan = (StringType == PropStringType.RGBFlat) ? s * chanPerNode : NodeList.Count * chanPerNode;
+                    for (int c = 0; c < chanPerNode; c++)
+                    {
+                        node.SetChannel(c, DeviceType, Network, Unit, StartCircuit + firstChan + c);
+                    }
+
+                    NodeList.Add(node);
+                }
+            }
+
+            propBoundaryLeft = 1;
+            propBoundaryRight = -1;
+            propBoundaryBottom = 1;
+            propBoundaryTop = -1;
+
+            foreach (PropNodeClass node in NodeList)
+            {
+                node.UpdateScreenCoordinates(this);
+
+                propBoundaryLeft = Math.Min(propBoundaryLeft, node.nodeBoundaryLeft);
+                propBoundaryRight = Math.Max(propBoundaryRight, node.nodeBoundaryRight);
+                propBoundaryBottom = Math.Min(propBoundaryBottom, node.nodeBoundaryBottom);
+                propBoundaryTop = Math.Max(propBoundaryTop, node.nodeBoundaryTop);
+            }
+        }
     }
 }

@@ -168,6 +168,8 @@ namespace ZenteTro
         {
             m_PropList.Clear();
             m_PropList.AddRange(propList);
+            m_PropIds.Clear();
+            m_PropIds.AddRange(m_PropList.Select(prop => prop.id));
 
             LastInitTime = DateTime.UtcNow;
             UpdateBoundaries();

@@ -28,6 +28,12 @@ namespace LORDotNetShared
         [XmlIgnore]
         public string Name { get; set; }
 
+        /// <summary>The Name: what list and combo boxes show</summary>
+        public override string ToString()
+        {
+            return Name;
+        }
+
         public virtual void WriteXmlCollections(XmlWriter writer)
         {
         }
