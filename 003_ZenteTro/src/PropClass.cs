@@ -184,6 +184,7 @@ namespace ZenteTro
         public byte Unit { get; set; }
         public int StartCircuit { get; set; }
 
+        /// <summary>Placement in the preview (-1..1 each way): the nodes (-0.5..0.5) are turned by Rotation (degrees), scaled, then moved by the offsets</summary>
         public bool IsFreeform { get; set; }
         public double offsetX { get; set; }
         public double offsetY { get; set; }

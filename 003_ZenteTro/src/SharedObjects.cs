@@ -29,12 +29,11 @@ namespace ZenteTro
         /// <summary>false: Save writes nothing (the settings file could not be read)</summary>
         public static bool SaveSettings { get; set; }
 
+        /// <summary>Registers a collection for the settings file; it takes the place of one registered under the same XmlTag</summary>
         public static void AddCollection(ISharedObjectCollection collection)
         {
-            if (!m_collections.Contains(collection))
-            {
-                m_collections.Add(collection);
-            }
+            m_collections.RemoveAll(c => c.XmlTag == collection.XmlTag);
+            m_collections.Add(collection);
         }
 
         /// <summary>

@@ -18,8 +18,7 @@ namespace PixelEditor.Tests.Model
     [Collection("SharedObjects")]
     public class SettingsFileTests : IDisposable
     {
-        //SharedObjects keeps its collections for the whole run: one MRU list for all tests
-        private static readonly MRUFileCollection mru = new MRUFileCollection();
+        private readonly MRUFileCollection mru = new MRUFileCollection();
         private readonly string folder = Path.Combine(Path.GetTempPath(), "pe-model-" + Guid.NewGuid().ToString("N"));
 
         public SettingsFileTests()
@@ -39,7 +38,7 @@ namespace PixelEditor.Tests.Model
             Directory.Delete(folder, true);
         }
 
-        private static void ClearAll()
+        private void ClearAll()
         {
             SharedObjects.previews.ClearCollection();
             SharedObjects.palettes.ClearCollection();
