@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace ZenteTro
+{
+    /// <summary>Calculates in the background the intensities of the sequence's tracks that need it</summary>
+    public static class CalcIntensityData
+    {
+        private static readonly HashSet<SequenceClass> m_Running = new HashSet<SequenceClass>();
+
+        /// <summary>Starts the calculation; if one is running for the sequence, it also takes up the tracks changed since it started</summary>
+        public static void BackgroundCalc(SequenceClass seq)
+        {
+            lock ( m_Running )
+            {
+                seq.IntensityDataState = IntensityDataStateEnum.Calculating;
+                if ( !m_Running.Add(seq) ) return;
+            }
+            Task.Run(() => Calc(seq));
+        }
+
+        private static void Calc(SequenceClass seq)
+        {
+            try
+            {
+                while ( true )
+                {
+                    List<SeqEventCollectionBase> tracks;
+                    lock ( m_Running )
+                    {
+                        tracks = seq.TracksNeedingRecalc();
+                        if ( tracks.Count == 0 || seq.CancellationToken.IsCancellationRequested )
+                        {
+                            m_Running.Remove(seq);
+                            if ( tracks.Count == 0 ) seq.IntensityDataState = IntensityDataStateEnum.Complete;
+                            return;
+                        }
+                    }
+                    foreach ( SeqEventCollectionBase track in tracks )
+                    {
+                        track.Recalc(seq.CancellationToken);
+                    }
+                }
+            }
+            catch ( Exception e )
+            {
+                Log.Warning(e);
+                lock ( m_Running )
+                {
+                    m_Running.Remove(seq);
+                }
+            }
+        }
+    }
+
+    public static class Log
+    {
+        public static void Write(string format, params object[] args)
+        {
+            System.Diagnostics.Trace.WriteLine(string.Format(format, args));
+        }
+
+        public static void Warning(Exception e)
+        {
+            System.Diagnostics.Trace.WriteLine("Warning: " + e);
+        }
+    }
+}
