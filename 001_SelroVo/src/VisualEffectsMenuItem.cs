@@ -1,14 +1,26 @@
 using System;
-using System.Collections.Generic;
-using System.Windows.Forms;
-using ZenteTro;
+using System.Drawing;
 
 namespace SelroVo
 {
+    /// <summary>
+    /// An effect thumbnail in the left window: the effect and where it is drawn, in pixels of the window
+    /// </summary>
     public class VisualEffectsMenuItem
     {
-        public VisualEffectsMenuItem(string effect, int x, int y, int width, int height) { throw new NotImplementedException("issue 7"); }
+        private Rectangle m_Bounds;
+
+        public VisualEffectsMenuItem(string effect, int x, int y, int width, int height)
+        {
+            Effect = effect;
+            m_Bounds = new Rectangle(x, y, width, height);
+        }
+
         public string Effect { get; private set; }
-        public bool Contains(int x, int y) { throw new NotImplementedException("issue 7"); }
+
+        public bool Contains(int x, int y)
+        {
+            return m_Bounds.Contains(x, y);
+        }
     }
 }

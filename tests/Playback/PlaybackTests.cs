@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using OpenTK;
+using SelroVo;
+using Xunit;
+using ZenteTro;
+
+namespace PixelEditor.Tests.Playback
+{
+    /// <summary>Playback of a small sequence (.lms with music, .lpe) in a temp folder, painted into a GL window under Xvfb.</summary>
+    [Collection("SharedObjects")]
+    public class PlaybackTests : IDisposable
+    {
+        private const string White = "colorwash:FFFFFFFF,FFFFFFFF,1;0:full|full";
+        private const string WhiteEffect = White + "#" + White + "#Left,0,0,Normal,0";
+
+        //Line (4 RGB nodes, circuits 1-12) and Arch (2 nodes, 13-18) in the group All; Flood: traditional, circuit 20
+        private const string Lms = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<sequence saveFileVersion=""14"" musicFilename=""song.mp3"">
+  <channels>
+    <channel name=""Flood"" deviceType=""LOR"" network=""0"" unit=""1"" circuit=""20"" savedIndex=""0"">
+      <effect type=""intensity"" startCentisecond=""100"" endCentisecond=""200"" startIntensity=""0"" endIntensity=""100"" />
+    </channel>
+  </channels>
+  <timingGrids><timingGrid saveID=""0"" name=""Fixed"" type=""fixed"" spacing=""50"" /></timingGrids>
+  <tracks><track totalCentiseconds=""300"" timingGrid=""0""><channels><channel savedIndex=""0"" /></channels></track></tracks>
+</sequence>";
+
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "pe-play-" + Guid.NewGuid().ToString("N"));
+        private readonly PreviewClass preview;
+        private readonly string lms;
+        private readonly Form window = new Form { ClientSize = new Size(300, 200) };
+
+        public PlaybackTests()
+        {
+            Directory.CreateDirectory(folder);
+            lms = Path.Combine(folder, "song.lms");
+            File.WriteAllText(lms, Lms);
+            File.WriteAllText(Path.Combine(folder, "song.mp3"), "");
+
+            preview = new PreviewClass { Name = "Play" + Guid.NewGuid().ToString("N") };
+            PropClass line = new PropClass { Name = "Line", NodesPerString = 4 };
+            PropClass arch = new PropClass { Name = "Arch", NodesPerString = 2, StartCircuit = 13 };
+            PropClass flood = new PropClass { Name = "Flood", SequenceMethod = PropSequenceMethod.Traditional, StringType = PropStringType.Traditional, StartCircuit = 20 };
+            preview.props.Add(line);
+            preview.props.Add(arch);
+            preview.props.Add(flood);
+            PropGroup group = new PropGroup { Name = "All", Arrangement = PropGroupArrangement.Horizontal };
+            group.UpdateProps(new[] { line, arch });
+            preview.propGroups.Add(group);
+            SharedObjects.previews.Add(preview);
+            preview.Init();
+            File.WriteAllText(Path.ChangeExtension(lms, ".lpe"), "<PixelEditorSequence version=\"1\"><PreviewClass id=\"" + preview.id + "\" Name=\"P\" /><SequenceProps /></PixelEditorSequence>");
+        }
+
+        public void Dispose()
+        {
+            window.Dispose();
+            SharedObjects.previews.Remove(preview);
+            Directory.Delete(folder, true);
+        }
+
+        // Line: full white, then a fade up; the group All at 50 % over both props
+        private SequenceClass LoadAndCalc()
+        {
+            SequenceClass seq = new SequenceClass(lms);
+            Assert.Equal(string.Empty, seq.Load());
+            Track(seq, "Line").Add(0, 100, 100, 100, WhiteEffect);
+            Track(seq, "Line").Add(100, 200, 0, 100, WhiteEffect);
+            Track(seq, "All").Add(150, 250, 50, 50, WhiteEffect);
+            CalcIntensityData.BackgroundCalc(seq);
+            for ( int i = 0; i < 600 && seq.IntensityDataState != IntensityDataStateEnum.Complete; ++i ) Thread.Sleep(50);
+            Assert.Equal(IntensityDataStateEnum.Complete, seq.IntensityDataState);
+            return seq;
+        }
+
+        private static SeqEventCollectionPE Track(SequenceClass seq, string name)
+        {
+            return ( (SequencePropPE)seq.SeqPropList.First(p => p.PropName == name) ).GetEventTrackPE(0);
+        }
+
+        private GLControl ShowGL()
+        {
+            GLControl gl = new GLControl { Dock = DockStyle.Fill };
+            window.Controls.Add(gl);
+            window.Show();
+            Application.DoEvents();
+            gl.MakeCurrent();
+            return gl;
+        }
+
+        // every channel of every prop in the preview: the composite intensity of its sequence prop at the tick, LED-corrected
+        private static Dictionary<string, byte> CompositeBlock(SequenceClass seq, int tick)
+        {
+            Dictionary<string, byte> block = new Dictionary<string, byte>();
+            foreach ( SequencePropBase seqprop in seq.SeqPropList )
+            {
+                PropClass prop = seqprop.PropOrGroup as PropClass;
+                if ( prop == null ) continue;
+                int chan = 0;
+                foreach ( PropNodeClass node in prop.NodeList )
+                {
+                    foreach ( ChannelStruct ch in node.Channels )
+                    {
+                        block[CommClient.ChannelKey((int)ch.devtype, ch.netnum, ch.unitnum, ch.circuit)] = prop.CorrectLedBrightness(seqprop.GetCompositeIntensity(chan++, tick));
+                    }
+                }
+            }
+            return block;
+        }
+
+        [Fact]
+        public void LightsReceiveTheCompositeIntensitiesOfTheTick()
+        {
+            SequenceClass seq = LoadAndCalc();
+            GLControl gl = ShowGL();
+
+            foreach ( int tick in new[] { 5, 15, 18, 22, 27 } )
+            {
+                SharedOutput.PaintPreview(seq.SeqPropList, tick, gl.Size, true);
+                Dictionary<string, byte> expected = CompositeBlock(seq, tick);
+                Assert.Equal(19, expected.Count);
+                Assert.Equal(expected.OrderBy(kv => kv.Key), CommClient.LastBlock.OrderBy(kv => kv.Key));
+            }
+            Assert.Equal(255, CompositeBlock(seq, 5)[CommClient.ChannelKey((int)LORDeviceType.LOR, 0, 1, 1)]);
+            Assert.NotEqual(0, CompositeBlock(seq, 22)[CommClient.ChannelKey((int)LORDeviceType.LOR, 0, 1, 18)]);
+            Assert.NotEqual(0, CompositeBlock(seq, 15)[CommClient.ChannelKey((int)LORDeviceType.LOR, 0, 1, 20)]);
+        }
+    }
+}
