@@ -398,7 +398,7 @@ namespace ZenteTro
                 UndoRedoOperation<TimingGridStruct> uro = null;
                 if ( uro == null ) uro = new UndoRedoOperation<TimingGridStruct>(evt => { AddTimingMark(evt.timelineIdx, evt.markCSec); });
 
-                Push(uro, new TimingGridStruct(timelineIdx, 0, csec), "DeleteTimingMark");
+                Push(uro, new TimingGridStruct(timelineIdx, 0, StartCentisecond(timelineIdx, idx)), "DeleteTimingMark");
                 TimingGrid(timelineIdx).DeleteTimingAtIndex(idx, TotalCentiseconds);
                 UnsavedSEChanges = true;
                 return true;

@@ -17,7 +17,7 @@ namespace PixelEditor.Tests.Sequence
 
         //Line (4 RGB nodes, circuits 1-12) and Arch (2 nodes, 13-18) in the group All; Flood: traditional, circuit 20
         private const string Lms = @"<?xml version=""1.0"" encoding=""utf-8""?>
-<sequence saveFileVersion=""14"">
+<sequence saveFileVersion=""14"" musicFilename=""song.mp3"">
   <channels>
     <channel name=""Flood"" deviceType=""LOR"" network=""0"" unit=""1"" circuit=""20"" savedIndex=""0"">
       <effect type=""intensity"" startCentisecond=""0"" endCentisecond=""100"" intensity=""100"" />
@@ -43,6 +43,7 @@ namespace PixelEditor.Tests.Sequence
             Directory.CreateDirectory(folder);
             lms = Path.Combine(folder, "song.lms");
             File.WriteAllText(lms, Lms);
+            File.WriteAllText(Path.Combine(folder, "song.mp3"), "");
 
             preview = new PreviewClass { Name = "Seq" + Guid.NewGuid().ToString("N") };
             line = new PropClass { Name = "Line", NodesPerString = 4 };
@@ -100,7 +101,7 @@ namespace PixelEditor.Tests.Sequence
             SequenceClass seq = Load();
 
             Assert.True(seq.IsLoaded);
-            Assert.Equal(new object[] { 400, 40, 2, 4, 8, false }, new object[] { seq.TotalCentiseconds, seq.TotalTicks, seq.TimingGridCount, seq.TimingCount(0), seq.TimingCount(1), seq.HasMusicFile });
+            Assert.Equal(new object[] { 400, 40, 2, 4, 8, Path.Combine(folder, "song.mp3") }, new object[] { seq.TotalCentiseconds, seq.TotalTicks, seq.TimingGridCount, seq.TimingCount(0), seq.TimingCount(1), seq.MusicFilename });
             Assert.Equal(new[] { "Meta", "Line", "Arch", "Flood", "All" }, seq.SeqPropList.Select(p => p.PropName));
             Assert.Equal("0-100:100-100:a", Events(Track(seq, "Line")));
             int matchCount, eventCount;
@@ -187,6 +188,8 @@ namespace PixelEditor.Tests.Sequence
             Assert.Equal(new[] { 0, 100, 200, 300, 350 }, Enumerable.Range(0, seq.TimingCount(0)).Select(i => seq.StartCentisecond(0, i)));
             Assert.True(seq.DeleteTimingMark(0, 210));
             Assert.Equal(new[] { 0, 100, 300, 350 }, Enumerable.Range(0, seq.TimingCount(0)).Select(i => seq.StartCentisecond(0, i)));
+            seq.Undo();
+            Assert.Equal(new[] { 0, 100, 200, 300, 350 }, Enumerable.Range(0, seq.TimingCount(0)).Select(i => seq.StartCentisecond(0, i)));
             Assert.False(seq.CanInsertTiming(1));
             Assert.False(seq.CanDeleteTiming(1));
         }
@@ -220,6 +223,7 @@ namespace PixelEditor.Tests.Sequence
             seq.SavePEFile();
             Assert.True(seq.PEBackupExists());
             Assert.Contains("<animation rows=\"40\"", File.ReadAllText(lms));
+            Assert.Contains("timing centisecond=\"250\"", File.ReadAllText(seq.SaveSEBackup()));
 
             SequenceClass again = Load();
             Assert.Equal("0-100:100-100:a", Events(Track(again, "Line")));
