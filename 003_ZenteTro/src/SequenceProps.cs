@@ -29,7 +29,8 @@ namespace ZenteTro
 
         public IPropOrGroup PropOrGroup { get; private set; }
 
-        public PropSequenceMethod SequenceMethod { get { return PropOrGroup.SequenceMethod; } }
+        /// <summary>How the prop was sequenced when this was made: the prop list replaces it when the prop's method changes</summary>
+        public PropSequenceMethod SequenceMethod { get { return ( this is SequencePropPE ) ? PropSequenceMethod.PixelEditor : PropSequenceMethod.Traditional; } }
 
         /// <summary>The groups this prop is in, with the prop's first channel in each group</summary>
         public List<SequencePropOffset> ParentGroups { get { return m_ParentGroups; } }

@@ -110,6 +110,17 @@ namespace PixelEditor.Tests.Sequence
         }
 
         [Fact]
+        public void PropListFollowsTheSequenceMethodOfAProp()
+        {
+            SequenceClass seq = Load();
+            Assert.IsType<SequencePropLOR>(seq.SeqPropList.First(p => p.PropName == "Flood"));
+            preview.props.FindByName("Flood").SequenceMethod = PropSequenceMethod.PixelEditor;
+            preview.Init();
+            Assert.IsType<SequencePropPE>(seq.SeqPropList.First(p => p.PropName == "Flood"));
+            Assert.True(seq.UnsavedChanges);
+        }
+
+        [Fact]
         public void AddReplacesTheSpanAndModifyChangesContainedEvents()
         {
             SeqEventCollectionPE track = Track(Load(), "Arch");
@@ -207,7 +218,7 @@ namespace PixelEditor.Tests.Sequence
             SequencePropBase seqArch = seq.SeqPropList.First(p => p.PropName == "Arch");
             SequencePropBase seqFlood = seq.SeqPropList.First(p => p.PropName == "Flood");
             Assert.Equal(new byte[] { 255, 255, 127, 127, 0 }, new[] { 5, 9, 15, 25, 35 }.Select(tick => seqLine.GetCompositeIntensity(0, tick)));
-            Assert.Equal(new byte[] { 0, 127, 127, 0 }, new[] { 5, 25, 25, 35 }.Select((tick, i) => seqArch.GetCompositeIntensity(i == 2 ? 5 : 0, tick)));
+            Assert.Equal(new byte[] { 0, 127, 127, 0 }, new[] { seqArch.GetCompositeIntensity(0, 5), seqArch.GetCompositeIntensity(0, 25), seqArch.GetCompositeIntensity(5, 25), seqArch.GetCompositeIntensity(0, 35) });
             Assert.Equal(new byte[] { 255, 127, 0 }, new[] { 5, 15, 25 }.Select(tick => seqFlood.GetCompositeIntensity(0, tick)));
         }
 
