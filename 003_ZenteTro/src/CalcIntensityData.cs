@@ -10,14 +10,16 @@ namespace ZenteTro
         private static readonly HashSet<SequenceClass> m_Running = new HashSet<SequenceClass>();
 
         /// <summary>Starts the calculation; if one is running for the sequence, it also takes up the tracks changed since it started</summary>
+        /// <remarks>IntensityDataState is set outside the lock: its handlers may wait for the UI thread.</remarks>
         public static void BackgroundCalc(SequenceClass seq)
         {
+            bool start;
             lock ( m_Running )
             {
-                seq.IntensityDataState = IntensityDataStateEnum.Calculating;
-                if ( !m_Running.Add(seq) ) return;
+                start = m_Running.Add(seq);
             }
-            Task.Run(() => Calc(seq));
+            seq.IntensityDataState = IntensityDataStateEnum.Calculating;
+            if ( start ) Task.Run(() => Calc(seq));
         }
 
         private static void Calc(SequenceClass seq)
@@ -30,13 +32,19 @@ namespace ZenteTro
                     lock ( m_Running )
                     {
                         tracks = seq.TracksNeedingRecalc();
-                        if ( tracks.Count == 0 || seq.CancellationToken.IsCancellationRequested )
-                        {
-                            m_Running.Remove(seq);
-                            if ( tracks.Count == 0 ) seq.IntensityDataState = IntensityDataStateEnum.Complete;
-                            return;
-                        }
+                        if ( tracks.Count == 0 || seq.CancellationToken.IsCancellationRequested ) m_Running.Remove(seq);
                     }
+                    if ( tracks.Count == 0 )
+                    {
+                        lock ( m_Running )
+                        {
+                            if ( m_Running.Contains(seq) ) return;
+                        }
+                        seq.IntensityDataState = IntensityDataStateEnum.Complete;
+                        return;
+                    }
+                    if ( seq.CancellationToken.IsCancellationRequested ) return;
+
                     foreach ( SeqEventCollectionBase track in tracks )
                     {
                         track.Recalc(seq.CancellationToken);
