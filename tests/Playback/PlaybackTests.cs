@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using OpenTK;
 using SelroVo;
+using WMPLib;
 using Xunit;
 using ZenteTro;
 
@@ -35,10 +36,12 @@ namespace PixelEditor.Tests.Playback
         private readonly PreviewClass preview;
         private readonly string lms;
         private readonly Form window = new Form { ClientSize = new Size(300, 200) };
+        private readonly string oldData = Environment.GetEnvironmentVariable("PIXELEDITOR_DATA");
 
         public PlaybackTests()
         {
             Directory.CreateDirectory(folder);
+            Environment.SetEnvironmentVariable("PIXELEDITOR_DATA", folder);
             lms = Path.Combine(folder, "song.lms");
             File.WriteAllText(lms, Lms);
             File.WriteAllText(Path.Combine(folder, "song.mp3"), "");
@@ -61,6 +64,7 @@ namespace PixelEditor.Tests.Playback
         public void Dispose()
         {
             window.Dispose();
+            Environment.SetEnvironmentVariable("PIXELEDITOR_DATA", oldData);
             SharedObjects.previews.Remove(preview);
             Directory.Delete(folder, true);
         }
@@ -130,6 +134,67 @@ namespace PixelEditor.Tests.Playback
             Assert.Equal(255, CompositeBlock(seq, 5)[CommClient.ChannelKey((int)LORDeviceType.LOR, 0, 1, 1)]);
             Assert.NotEqual(0, CompositeBlock(seq, 22)[CommClient.ChannelKey((int)LORDeviceType.LOR, 0, 1, 18)]);
             Assert.NotEqual(0, CompositeBlock(seq, 15)[CommClient.ChannelKey((int)LORDeviceType.LOR, 0, 1, 20)]);
+        }
+
+        private static object Call(object obj, string name, params object[] args)
+        {
+            return obj.GetType().GetMethod(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).Invoke(obj, args);
+        }
+
+        private static T Field<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(obj);
+        }
+
+        // the prop list's Play Full on Line; then the program's timer tick and right window paint, over and over
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void PlayingAPropAdvancesTicksAndStopsAtTheEndOfTheRange(bool music)
+        {
+            if ( !music ) File.WriteAllText(lms, Lms.Replace(" musicFilename=\"song.mp3\"", ""));
+            SequenceClass seq = LoadAndCalc();
+            // Form1 (never loaded, so never disposed: its Dispose needs the timer that Form1_Load starts) for the playback location
+            using ( FormPreviewPlay playback = new FormPreviewPlay { MainWindow = new Form1() } )
+            {
+                GLControl glLeft = new GLControl { Dock = DockStyle.Left }, glRight = new GLControl { Dock = DockStyle.Right };
+                PE_SequenceTab_Control tab = new PE_SequenceTab_Control(seq, new FormEffectSettings(), playback, glLeft, glRight) { Dock = DockStyle.Fill };
+                window.ClientSize = new Size(1000, 600);
+                window.Controls.AddRange(new Control[] { tab, glLeft, glRight });
+                window.Show();
+                tab.Init();
+                Application.DoEvents();
+
+                ListBox props = Field<ListBox>(tab, "ListBoxProps");
+                props.SelectedItem = Track(seq, "Line");
+                Field<ToolStripMenuItem>(tab, "playFullToolStripMenuItem").PerformClick();
+                Assert.Same(Track(seq, "Line").SeqProp, tab.PlayItem);
+
+                List<int> ticks = new List<int>();
+                while ( Field<PlayStateEnum>(tab, "_playState") != PlayStateEnum.Stopped && ticks.Count < 1000 )
+                {
+                    Call(tab, "DoTick", PlaybackLocationEnum.hidden);
+                    glRight.MakeCurrent();
+                    Call(tab, "PaintRightWindow", glRight);
+                    ticks.Add(Field<int>(tab, "m_CurrentTick"));
+                    Application.DoEvents();
+                    if ( music ) Thread.Sleep(10);
+                }
+
+                Assert.Equal(PlayStateEnum.Stopped, Field<PlayStateEnum>(tab, "_playState"));
+                Assert.Null(tab.PlayItem);
+                Assert.Equal(ticks.OrderBy(t => t), ticks);
+                if ( music )
+                {
+                    Assert.InRange(ticks.Last(), seq.TotalTicks, seq.TotalTicks + 1);
+                    Assert.True(ticks.Distinct().Count() > seq.TotalTicks / 2);
+                    Assert.Equal(WMPPlayState.wmppsStopped, playback.PlayerState);
+                }
+                else
+                {
+                    Assert.Equal(Enumerable.Range(1, seq.TotalTicks), ticks);
+                }
+            }
         }
     }
 }
