@@ -388,7 +388,7 @@ public partial class PE_SequenceTab_Control : UserControl
             }
 
             int startRow, startCol, endRow, endCol;
-            OrderSelectionParms(out startRow, out startCol, out endRow, out endCol);
+            OrderSelectionParms(out startCol, out endCol, out startRow, out endRow);
             string effect;
             int rowIndex, evtEnumerator;
 
