@@ -1,11 +1,18 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
-using ZenteTro;
 
 namespace SelroVo
 {
-    public class FormWelcome : Form
+    public partial class FormWelcome : Form
     {
+        public FormWelcome()
+        {
+            InitializeComponent();
+        }
+
+        private void buttonClose_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
     }
 }
