@@ -128,9 +128,32 @@ namespace PixelEditor.Tests.App
             mruFiles.AddFile(path);
         }
 
-        public void AddPreview(string name)
+        /// <summary>Adds a preview with one line prop, as Manage Previews does, and answers its id.</summary>
+        public string AddPreview(string name)
         {
-            SharedObjects.previews.Add(new PreviewClass { Name = name });
+            PreviewClass preview = new PreviewClass { Name = name };
+            preview.props.Add(new PropClass { Name = "Line", NodesPerString = 4 });
+            SharedObjects.previews.Add(preview);
+            preview.Init();
+            return preview.id;
+        }
+
+        /// <summary>What File > Open does with the chosen file.</summary>
+        public void Open(string path)
+        {
+            typeof(Form1).GetMethod("openFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { path });
+            Pump();
+        }
+
+        public void ClickRecentFile(int index)
+        {
+            Item("recentFilesToolStripMenuItem").DropDownItems[index].PerformClick();
+            Pump();
+        }
+
+        public string[] Tabs
+        {
+            get { return ((TabControl)form.Controls.Find("tabControlSeq", true).Single()).TabPages.Cast<TabPage>().Select(t => t.Text).ToArray(); }
         }
 
         public string[] PreviewNames { get { return SharedObjects.previews.NameList().ToArray(); } }
