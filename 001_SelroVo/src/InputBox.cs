@@ -44,7 +44,7 @@ namespace SelroVo
                 form.ClientSize = new Size(396, 103);
                 form.Controls.AddRange(new Control[] { label, textBox, buttonOk, buttonCancel });
                 form.FormBorderStyle = FormBorderStyle.FixedDialog;
-                form.StartPosition = FormStartPosition.CenterParent;
+                form.StartPosition = FormStartPosition.CenterScreen;
                 form.MinimizeBox = false;
                 form.MaximizeBox = false;
                 form.ShowInTaskbar = false;

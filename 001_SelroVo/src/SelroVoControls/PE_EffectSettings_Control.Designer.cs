@@ -36,12 +36,14 @@ namespace SelroVoControls
             this.comboBoxPalettes = new System.Windows.Forms.ComboBox();
             this.buttonSavePalette = new System.Windows.Forms.Button();
             this.flowLayoutPanelColors = new System.Windows.Forms.FlowLayoutPanel();
+            this.panelParms = new System.Windows.Forms.Panel();
             this.tableLayoutPanelParms = new System.Windows.Forms.TableLayoutPanel();
             this.colorDialog1 = new System.Windows.Forms.ColorDialog();
             this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.groupBoxPalette.SuspendLayout();
             this.flowLayoutPanelPalette.SuspendLayout();
+            this.panelParms.SuspendLayout();
             this.SuspendLayout();
             // 
             // comboBoxEffect
@@ -127,20 +129,32 @@ namespace SelroVoControls
             this.flowLayoutPanelColors.TabIndex = 0;
             this.flowLayoutPanelColors.WrapContents = false;
             // 
+            // panelParms
+            // 
+            this.panelParms.AutoScroll = true;
+            this.panelParms.Controls.Add(this.tableLayoutPanelParms);
+            this.panelParms.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panelParms.Location = new System.Drawing.Point(0, 97);
+            this.panelParms.Name = "panelParms";
+            this.panelParms.Size = new System.Drawing.Size(369, 172);
+            this.panelParms.TabIndex = 2;
+            // 
             // tableLayoutPanelParms
             // 
-            this.tableLayoutPanelParms.AutoScroll = true;
+            this.tableLayoutPanelParms.AutoSize = true;
+            this.tableLayoutPanelParms.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.tableLayoutPanelParms.ColumnCount = 3;
             this.tableLayoutPanelParms.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.tableLayoutPanelParms.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.tableLayoutPanelParms.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
-            this.tableLayoutPanelParms.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.tableLayoutPanelParms.Location = new System.Drawing.Point(0, 97);
+            this.tableLayoutPanelParms.Dock = System.Windows.Forms.DockStyle.Top;
+            this.tableLayoutPanelParms.Location = new System.Drawing.Point(0, 0);
             this.tableLayoutPanelParms.Name = "tableLayoutPanelParms";
+            this.tableLayoutPanelParms.Padding = new System.Windows.Forms.Padding(0, 0, 17, 0);
             this.tableLayoutPanelParms.RowCount = 1;
             this.tableLayoutPanelParms.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.tableLayoutPanelParms.Size = new System.Drawing.Size(369, 172);
-            this.tableLayoutPanelParms.TabIndex = 2;
+            this.tableLayoutPanelParms.Size = new System.Drawing.Size(369, 0);
+            this.tableLayoutPanelParms.TabIndex = 0;
             // 
             // colorDialog1
             // 
@@ -151,7 +165,7 @@ namespace SelroVoControls
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add(this.tableLayoutPanelParms);
+            this.Controls.Add(this.panelParms);
             this.Controls.Add(this.groupBoxPalette);
             this.Controls.Add(this.comboBoxEffect);
             this.Name = "PE_EffectSettings_Control";
@@ -159,6 +173,8 @@ namespace SelroVoControls
             this.groupBoxPalette.ResumeLayout(false);
             this.flowLayoutPanelPalette.ResumeLayout(false);
             this.flowLayoutPanelPalette.PerformLayout();
+            this.panelParms.ResumeLayout(false);
+            this.panelParms.PerformLayout();
             this.ResumeLayout(false);
 
         }
@@ -172,6 +188,7 @@ namespace SelroVoControls
         private System.Windows.Forms.CheckBox checkBoxStartEnd;
         private System.Windows.Forms.ComboBox comboBoxPalettes;
         private System.Windows.Forms.Button buttonSavePalette;
+        private System.Windows.Forms.Panel panelParms;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanelParms;
         private System.Windows.Forms.ColorDialog colorDialog1;
         private System.Windows.Forms.OpenFileDialog openFileDialog1;
