@@ -23,7 +23,7 @@ namespace SelroVo
                 dialog.ShowDialog(this);
             }
             SharedObjects.Save();
-            LoadGridProps();
+            CalcIntensityData.BackgroundCalc(m_seq);
         }
 
         public void ChangePreview()
@@ -36,7 +36,8 @@ namespace SelroVo
                 }
                 AssignPreview(m_seq, dialog.SelectedName);
             }
-            LoadGridProps();
+            CalcIntensityData.BackgroundCalc(m_seq);
+            glControlGrid.Invalidate();
         }
 
         /// <summary>
