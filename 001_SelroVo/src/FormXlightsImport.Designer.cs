@@ -37,7 +37,6 @@ namespace SelroVo
             this.ColumnProp = new System.Windows.Forms.DataGridViewComboBoxColumn();
             this.buttonOK = new System.Windows.Forms.Button();
             this.buttonCancel = new System.Windows.Forms.Button();
-            this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewMapping)).BeginInit();
             this.SuspendLayout();
             // 
@@ -133,11 +132,6 @@ namespace SelroVo
             this.buttonCancel.Text = "Cancel";
             this.buttonCancel.UseVisualStyleBackColor = true;
             // 
-            // openFileDialog
-            // 
-            this.openFileDialog.Filter = "xLights 3 sequences (*.xml)|*.xml|All files (*.*)|*.*";
-            this.openFileDialog.Title = "Open xLights 3 Sequence";
-            // 
             // FormXlightsImport
             // 
             this.AcceptButton = this.buttonOK;
@@ -176,6 +170,5 @@ namespace SelroVo
         private System.Windows.Forms.DataGridViewComboBoxColumn ColumnProp;
         private System.Windows.Forms.Button buttonOK;
         private System.Windows.Forms.Button buttonCancel;
-        private System.Windows.Forms.OpenFileDialog openFileDialog;
     }
 }

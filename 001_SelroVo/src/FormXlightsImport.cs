@@ -42,9 +42,14 @@ namespace SelroVo
 
         private void buttonBrowse_Click(object sender, EventArgs e)
         {
-            if (openFileDialog.ShowDialog(this) == DialogResult.OK)
+            using (OpenFileDialog openFileDialog = new OpenFileDialog())
             {
-                LoadXlightsFile(openFileDialog.FileName);
+                openFileDialog.Filter = "xLights 3 sequences (*.xml)|*.xml|All files (*.*)|*.*";
+                openFileDialog.Title = "Open xLights 3 Sequence";
+                if (openFileDialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    LoadXlightsFile(openFileDialog.FileName);
+                }
             }
         }
 

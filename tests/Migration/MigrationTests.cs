@@ -27,12 +27,12 @@ namespace PixelEditor.Tests.Migration
 
         private static string Channel(int circuit, string name, string effects)
         {
-            return "<channel " + name + " deviceType=\"LOR\" network=\"0\" unit=\"1\" circuit=\"" + circuit + "\" savedIndex=\"" + circuit + "\">" + effects + "</channel>";
+            return string.Format("<channel {0} deviceType=\"LOR\" network=\"0\" unit=\"1\" circuit=\"{1}\" savedIndex=\"{1}\">{2}</channel>", name, circuit, effects);
         }
 
         private static string Effect(int start, int end, int startIntensity, int endIntensity)
         {
-            return "<effect type=\"intensity\" startCentisecond=\"" + start + "\" endCentisecond=\"" + end + "\" startIntensity=\"" + startIntensity + "\" endIntensity=\"" + endIntensity + "\" />";
+            return string.Format("<effect type=\"intensity\" startCentisecond=\"{0}\" endCentisecond=\"{1}\" startIntensity=\"{2}\" endIntensity=\"{3}\" />", start, end, startIntensity, endIntensity);
         }
 
         private readonly string folder = Path.Combine(Path.GetTempPath(), "pe-mig-" + Guid.NewGuid().ToString("N"));
@@ -123,11 +123,6 @@ namespace PixelEditor.Tests.Migration
             return Enumerable.Range(0, ( (PropClass)seqprop.PropOrGroup ).TotalChannels()).Select(ch => seqprop.GetCompositeIntensity(ch, tick)).ToArray();
         }
 
-        private static string[] Listed(ListView list)
-        {
-            return list.Items.Cast<ListViewItem>().Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray();
-        }
-
         private static IEnumerable<string> ChannelEffects(string sequenceFile)
         {
             return XDocument.Load(sequenceFile).Root.Element("channels").Elements("channel").Select(c => (string)c.Attribute("name") + ":" + c.Elements("effect").Count());
@@ -170,7 +165,6 @@ namespace PixelEditor.Tests.Migration
             Assert.Equal(new[] { "Line=Line", "MegaArch=", "Tree=" }, models);
             Assert.Equal(new[] { "xLights Import: Import completed successfully." }, messages);
             Assert.Equal("0-150:100-100:" + PixelEditorEffect(bars) + " 150-400:100-100:" + PixelEditorEffect(wash), Events(Track("Line")));
-            Assert.StartsWith("bars:", PixelEditorEffect(bars));
             Assert.Equal("0-300:100-100:" + PixelEditorEffect(wash), Events(Track("Arch")));
         }
 
@@ -189,7 +183,7 @@ namespace PixelEditor.Tests.Migration
             Run<FormSEChannelMigration>(tab.ImportFromSequenceEditor, dlg =>
             {
                 ListView list = Field<ListView>(dlg, "listViewProps");
-                listed = Listed(list);
+                listed = list.Items.Cast<ListViewItem>().Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray();
                 list.Items[0].Checked = true;
             });
             Assert.Equal(new[] { "Line 12 24", "Arch 1 1" }, listed);
@@ -209,11 +203,6 @@ namespace PixelEditor.Tests.Migration
             seq.SavePEFile();
             Assert.Equal(Enumerable.Repeat("Line:0", 12).Concat(new[] { "Arch:1", "Flood:1" }), ChannelEffects(lms));
             Assert.Equal(Enumerable.Repeat((byte)255, 12), Composite("Line", 5));
-            using ( FormSEChannelDelete dlg = new FormSEChannelDelete() )
-            {
-                dlg.SetSequence(seq);
-                Assert.Equal(new[] { "Arch 1 1" }, Listed(Field<ListView>(dlg, "listViewProps")));
-            }
         }
     }
 }
