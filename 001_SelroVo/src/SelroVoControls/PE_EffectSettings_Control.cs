@@ -267,7 +267,7 @@ namespace SelroVoControls
                 // movie and picture files
                 if (pi.Name.EndsWith("_File"))
                 {
-                    var button = new Button { Text = "...", Size = new Size(26, 21) };
+                    var button = new Button { Text = "...", Size = new Size(30, 23) };
                     button.Click += (sender, e) =>
                     {
                         openFileDialog1.Filter = pi.Name.Contains("Movie")
