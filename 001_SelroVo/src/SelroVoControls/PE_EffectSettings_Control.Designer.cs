@@ -39,7 +39,6 @@ namespace SelroVoControls
             this.panelParms = new System.Windows.Forms.Panel();
             this.tableLayoutPanelParms = new System.Windows.Forms.TableLayoutPanel();
             this.colorDialog1 = new System.Windows.Forms.ColorDialog();
-            this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.groupBoxPalette.SuspendLayout();
             this.flowLayoutPanelPalette.SuspendLayout();
@@ -191,7 +190,6 @@ namespace SelroVoControls
         private System.Windows.Forms.Panel panelParms;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanelParms;
         private System.Windows.Forms.ColorDialog colorDialog1;
-        private System.Windows.Forms.OpenFileDialog openFileDialog1;
         private System.Windows.Forms.ToolTip toolTip1;
     }
 }

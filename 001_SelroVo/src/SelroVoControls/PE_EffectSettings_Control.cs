@@ -268,14 +268,18 @@ namespace SelroVoControls
                 if (pi.Name.EndsWith("_File"))
                 {
                     var button = new Button { Text = "...", Size = new Size(30, 23) };
+                    // made on click: Mono writes its file dialog settings when one is made
                     button.Click += (sender, e) =>
                     {
-                        openFileDialog1.Filter = pi.Name.Contains("Movie")
-                            ? "AVI files (*.avi)|*.avi|All files (*.*)|*.*"
-                            : "Image files|*.bmp;*.gif;*.jpg;*.jpeg;*.png|All files (*.*)|*.*";
-                        openFileDialog1.FileName = textBox.Text;
-                        if (openFileDialog1.ShowDialog(this) == DialogResult.OK)
-                            textBox.Text = openFileDialog1.FileName;
+                        using (var dialog = new OpenFileDialog())
+                        {
+                            dialog.Filter = pi.Name.Contains("Movie")
+                                ? "AVI files (*.avi)|*.avi|All files (*.*)|*.*"
+                                : "Image files|*.bmp;*.gif;*.jpg;*.jpeg;*.png|All files (*.*)|*.*";
+                            dialog.FileName = textBox.Text;
+                            if (dialog.ShowDialog(this) == DialogResult.OK)
+                                textBox.Text = dialog.FileName;
+                        }
                     };
                     extra = button;
                 }
