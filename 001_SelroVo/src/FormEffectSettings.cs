@@ -377,8 +377,8 @@ namespace SelroVo
             comboBoxMixType.SelectedIndex = (int)rgbMix.MixType;
             trackBarMixPercent.Value = rgbMix.MixPercent;
             trackBarSparkle.Value = rgbMix.Sparkle;
-            comboBoxBrighnessMode.SelectedIndex = (int)rgbMix.BrightnessMode;
             trackBarBrightness.Value = rgbMix.BrightnessModeValue;
+            comboBoxBrighnessMode.SelectedIndex = (int)rgbMix.BrightnessMode;
             EnableMixPercent();
           
         }
