@@ -124,10 +124,10 @@ namespace SelroVo
             // buttonBackground
             // 
             this.buttonBackground.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.buttonBackground.Location = new System.Drawing.Point(12, 414);
+            this.buttonBackground.Location = new System.Drawing.Point(12, 614);
             this.buttonBackground.Name = "buttonBackground";
             this.buttonBackground.Size = new System.Drawing.Size(120, 23);
-            this.buttonBackground.TabIndex = 8;
+            this.buttonBackground.TabIndex = 10;
             this.buttonBackground.Text = "Background Image...";
             this.buttonBackground.UseVisualStyleBackColor = true;
             this.buttonBackground.Click += new System.EventHandler(this.buttonBackground_Click);
@@ -137,10 +137,10 @@ namespace SelroVo
             this.labelBackground.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.labelBackground.AutoEllipsis = true;
-            this.labelBackground.Location = new System.Drawing.Point(12, 445);
+            this.labelBackground.Location = new System.Drawing.Point(12, 645);
             this.labelBackground.Name = "labelBackground";
             this.labelBackground.Size = new System.Drawing.Size(530, 23);
-            this.labelBackground.TabIndex = 9;
+            this.labelBackground.TabIndex = 11;
             // 
             // propertyGrid
             // 
@@ -149,38 +149,36 @@ namespace SelroVo
             | System.Windows.Forms.AnchorStyles.Right)));
             this.propertyGrid.Location = new System.Drawing.Point(224, 25);
             this.propertyGrid.Name = "propertyGrid";
-            this.propertyGrid.Size = new System.Drawing.Size(404, 289);
-            this.propertyGrid.TabIndex = 10;
+            this.propertyGrid.HelpVisible = false;
+            this.propertyGrid.Size = new System.Drawing.Size(404, 609);
+            this.propertyGrid.TabIndex = 12;
             this.propertyGrid.ToolbarVisible = false;
             this.propertyGrid.PropertyValueChanged += new System.Windows.Forms.PropertyValueChangedEventHandler(this.propertyGrid_PropertyValueChanged);
             // 
             // labelMembers
             // 
-            this.labelMembers.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.labelMembers.AutoSize = true;
-            this.labelMembers.Location = new System.Drawing.Point(224, 320);
+            this.labelMembers.Location = new System.Drawing.Point(12, 389);
             this.labelMembers.Name = "labelMembers";
             this.labelMembers.Size = new System.Drawing.Size(84, 13);
-            this.labelMembers.TabIndex = 11;
+            this.labelMembers.TabIndex = 8;
             this.labelMembers.Text = "Group members:";
             // 
             // checkedListBoxMembers
             // 
-            this.checkedListBoxMembers.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
             this.checkedListBoxMembers.CheckOnClick = true;
             this.checkedListBoxMembers.FormattingEnabled = true;
-            this.checkedListBoxMembers.Location = new System.Drawing.Point(224, 336);
+            this.checkedListBoxMembers.Location = new System.Drawing.Point(12, 405);
             this.checkedListBoxMembers.Name = "checkedListBoxMembers";
-            this.checkedListBoxMembers.Size = new System.Drawing.Size(404, 94);
-            this.checkedListBoxMembers.TabIndex = 12;
+            this.checkedListBoxMembers.Size = new System.Drawing.Size(200, 154);
+            this.checkedListBoxMembers.TabIndex = 9;
             this.checkedListBoxMembers.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.checkedListBoxMembers_ItemCheck);
             // 
             // buttonClose
             // 
             this.buttonClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.buttonClose.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.buttonClose.Location = new System.Drawing.Point(553, 445);
+            this.buttonClose.Location = new System.Drawing.Point(553, 645);
             this.buttonClose.Name = "buttonClose";
             this.buttonClose.Size = new System.Drawing.Size(75, 23);
             this.buttonClose.TabIndex = 13;
@@ -197,7 +195,7 @@ namespace SelroVo
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.buttonClose;
-            this.ClientSize = new System.Drawing.Size(640, 480);
+            this.ClientSize = new System.Drawing.Size(640, 680);
             this.Controls.Add(this.buttonClose);
             this.Controls.Add(this.checkedListBoxMembers);
             this.Controls.Add(this.labelMembers);
@@ -213,7 +211,7 @@ namespace SelroVo
             this.Controls.Add(this.listBoxProps);
             this.Controls.Add(this.labelProps);
             this.MinimizeBox = false;
-            this.MinimumSize = new System.Drawing.Size(656, 519);
+            this.MinimumSize = new System.Drawing.Size(656, 719);
             this.Name = "FormPreviewDesign";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
