@@ -178,28 +178,21 @@ namespace SelroVoControls
 
         private static float[] ReadPeaks(Func<float[], int, int> read, int sampleRate, int channels)
         {
-            int samplesPerCentisecond = Math.Max(1, sampleRate / 100) * channels;
-            float[] buffer = new float[samplesPerCentisecond * 100];
+            float[] buffer = new float[sampleRate * channels];
             System.Collections.Generic.List<float> peaks = new System.Collections.Generic.List<float>();
-            float peak = 0;
-            int inCentisecond = 0;
+            long sample = 0;   // samples of all channels read so far
             int count;
             while ((count = read(buffer, buffer.Length)) > 0)
             {
-                for (int i = 0; i < count; i++)
+                for (int i = 0; i < count; i++, sample++)
                 {
-                    peak = Math.Max(peak, Math.Abs(buffer[i]));
-                    if (++inCentisecond == samplesPerCentisecond)
+                    int centisecond = (int)(sample / channels * 100 / sampleRate);
+                    if (centisecond == peaks.Count)
                     {
-                        peaks.Add(Math.Min(1f, peak));
-                        peak = 0;
-                        inCentisecond = 0;
+                        peaks.Add(0);
                     }
+                    peaks[centisecond] = Math.Max(peaks[centisecond], Math.Min(1f, Math.Abs(buffer[i])));
                 }
-            }
-            if (inCentisecond > 0)
-            {
-                peaks.Add(Math.Min(1f, peak));
             }
             return peaks.ToArray();
         }
