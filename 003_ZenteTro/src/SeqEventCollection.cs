@@ -75,6 +75,11 @@ namespace ZenteTro
             ++m_ChangeCount;
         }
 
+        internal void PropsChanged()
+        {
+            Changed();
+        }
+
         /// <summary>Calculates the intensities of the prop; false if cancelled</summary>
         internal bool Recalc(System.Threading.CancellationToken token)
         {

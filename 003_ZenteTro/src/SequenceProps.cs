@@ -20,6 +20,13 @@ namespace ZenteTro
             PropOrGroup = prop;
             Sequence = seq;
             ShowInGrid = true;
+            Sequence.PropListUpdated += SequencePropListUpdated;
+        }
+
+        /// <summary>A prop edited in the preview may have other nodes: its intensities are calculated again</summary>
+        private void SequencePropListUpdated(object sender, EventArgs e)
+        {
+            foreach ( SeqEventCollectionBase track in m_EventTracks ) track.PropsChanged();
         }
 
         #region Public Properties
@@ -115,6 +122,7 @@ namespace ZenteTro
 
         public virtual void Dispose()
         {
+            Sequence.PropListUpdated -= SequencePropListUpdated;
         }
     }
 
