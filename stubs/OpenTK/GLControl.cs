@@ -14,6 +14,7 @@ namespace OpenTK
         private IGraphicsContext context;
         private IWindowInfo windowInfo;
         private bool resizeSuppressed;
+        private bool repaintAfterResize;
 
         public GLControl()
         {
@@ -80,7 +81,19 @@ namespace OpenTK
                 return;
             }
             context.Update(windowInfo);
+            repaintAfterResize = true;
             base.OnResize(e);
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            // Mesa's software GL under X draws the first frame after a resize at the old window size: draw once more
+            if (repaintAfterResize)
+            {
+                repaintAfterResize = false;
+                Invalidate();
+            }
         }
 
         protected override void OnPaintBackground(PaintEventArgs e)
