@@ -438,6 +438,7 @@ namespace SelroVo
                 {
                     CurrentSeqTabCtl = null;
                     TabPage tab = tabControlSeq.SelectedTab;
+                    tabControlSeq.Focus();
                     tabControlSeq.TabPages.Remove(tab);
                     tab.Dispose();
 

@@ -49,8 +49,8 @@ namespace SelroVo
             this.labelSteps.Name = "labelSteps";
             this.labelSteps.Size = new System.Drawing.Size(409, 150);
             this.labelSteps.TabIndex = 1;
-            this.labelSteps.Text = "To get started:\r\n\r\n1. Tools > Manage Previews: create a preview and draw your pixel props in it.\r\n\r\n" +
-    "2. File > Open: open a sequence made with the Sequence Editor (.lms or .las) and choose the preview for it.\r\n\r\n" +
+            this.labelSteps.Text = "To get started:\r\n\r\n1. Tools > Manage Previews: create a preview.\r\n\r\n" +
+    "2. File > Open: open a sequence made with the Sequence Editor (.lms or .las) and choose the preview for it; draw your pixel props in it with Sequence > Preview Design.\r\n\r\n" +
     "3. Drag an effect from the effect thumbnails at the top left onto the grid, and play it.\r\n\r\n" +
     "This window can be shown again from Help > Welcome.";
             // 
