@@ -1,39 +1,16 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
-using ZenteTro;
 
 namespace SelroVo
 {
-    /// <summary>Migration tool "Remove prop channel data from Sequence Editor": the Pixel Editor props whose channels hold Sequence Editor data, to remove that data from the Sequence Editor file</summary>
-    public partial class FormSEChannelDelete : Form
+    /// <summary>Migration tool "Remove prop channel data from Sequence Editor": the same list of props as FormSEChannelMigration, to remove their data from the Sequence Editor file</summary>
+    public class FormSEChannelDelete : FormSEChannelMigration
     {
         public FormSEChannelDelete()
         {
-            InitializeComponent();
-        }
-
-        /// <summary>Lists the Pixel Editor props whose channels hold Sequence Editor effects</summary>
-        public void SetSequence(SequenceClass seq)
-        {
-            listViewProps.Items.Clear();
-            foreach (SequencePropPE seqprop in seq.SeqPropList.OfType<SequencePropPE>().Where(sp => sp.PropOrGroup is PropClass))
-            {
-                int matchCount, eventCount;
-                seq.GetSEMatchingCount((PropClass)seqprop.PropOrGroup, out matchCount, out eventCount);
-                if (eventCount > 0)
-                {
-                    ListViewItem item = new ListViewItem(new string[] { seqprop.PropName, matchCount.ToString(), eventCount.ToString() });
-                    item.Tag = seqprop;
-                    listViewProps.Items.Add(item);
-                }
-            }
-        }
-
-        public List<SequencePropPE> GetCheckedSeqProps()
-        {
-            return listViewProps.CheckedItems.Cast<ListViewItem>().Select(item => (SequencePropPE)item.Tag).ToList();
+            labelInfo.Text = "These Pixel Editor props have channels with data in the Sequence Editor. Check the props whose channel data is to be removed from the Sequence Editor sequence (a backup copy is saved first):";
+            buttonOK.Text = "Remove";
+            Name = "FormSEChannelDelete";
+            Text = "Remove Prop Channel Data From Sequence Editor";
         }
     }
 }

@@ -127,12 +127,12 @@ namespace SelroVo
 
         #endregion
 
-        private System.Windows.Forms.Label labelInfo;
+        protected System.Windows.Forms.Label labelInfo;
         private System.Windows.Forms.ListView listViewProps;
         private System.Windows.Forms.ColumnHeader columnHeaderProp;
         private System.Windows.Forms.ColumnHeader columnHeaderChannels;
         private System.Windows.Forms.ColumnHeader columnHeaderEffects;
-        private System.Windows.Forms.Button buttonOK;
+        protected System.Windows.Forms.Button buttonOK;
         private System.Windows.Forms.Button buttonCancel;
     }
 }

@@ -102,7 +102,12 @@ namespace PixelEditor.Tests.Migration
 
         private static T Field<T>(object obj, string name)
         {
-            return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
+            Type type = obj.GetType();
+            while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+            {
+                type = type.BaseType;
+            }
+            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
         }
 
         private SeqEventCollectionPE Track(string name)
