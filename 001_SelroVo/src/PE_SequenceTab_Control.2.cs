@@ -292,7 +292,7 @@ public partial class PE_SequenceTab_Control : UserControl
             if (PlayState != PlayStateEnum.Stopped)
             {
                 int markPosition = timelineControl.Centisecond2Pixel(m_CurrentTick * EffectBaseClass.TimerCSec);
-                if (markPosition >= timelineControl.Width)
+                if (markPosition < 0 || markPosition >= timelineControl.Width)
                 {
                     lastTimingMarkStart = InvalidTimingMark;
                     glControlGrid.Invalidate();
