@@ -21,12 +21,6 @@ namespace ZenteTro
             AspectRatio = 1;
         }
 
-        public PreviewClass(string newid)
-            : base(newid)
-        {
-            AspectRatio = 1;
-        }
-
         public event EventHandler PropsChanged;
         protected virtual void OnPropsChanged(EventArgs e)
         {

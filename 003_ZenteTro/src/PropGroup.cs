@@ -169,7 +169,7 @@ namespace ZenteTro
             m_PropList.Clear();
             m_PropList.AddRange(propList);
             m_PropIds.Clear();
-            m_PropIds.AddRange(m_PropList.Select(prop => prop.id));
+            m_PropIds.AddRange(GetPropIdList());
 
             LastInitTime = DateTime.UtcNow;
             UpdateBoundaries();

@@ -21,7 +21,6 @@ namespace ZenteTro
         /// <summary>One effect of a channel; intensities 0..100</summary>
         public class Effect
         {
-            public string Type { get; private set; }
             public int StartCentisecond { get; private set; }
             public int EndCentisecond { get; private set; }
             public int StartIntensity { get; private set; }
@@ -29,7 +28,6 @@ namespace ZenteTro
 
             internal Effect(XElement element)
             {
-                Type = (string)element.Attribute("type");
                 StartCentisecond = (int?)element.Attribute("startCentisecond") ?? 0;
                 EndCentisecond = (int?)element.Attribute("endCentisecond") ?? 0;
                 int? intensity = (int?)element.Attribute("intensity");

@@ -80,18 +80,17 @@ namespace ZenteTro
             Changed();
         }
 
-        /// <summary>Calculates the intensities of the prop; false if cancelled</summary>
-        internal bool Recalc(System.Threading.CancellationToken token)
+        /// <summary>Calculates the intensities of the prop, unless cancelled</summary>
+        internal void Recalc(System.Threading.CancellationToken token)
         {
             int changeCount = m_ChangeCount;
             byte[][] data = SeqPropBase.CalcIntensities(m_Events.ToList(), token);
-            if ( data == null ) return false;
+            if ( data == null ) return;
             lock ( SeqPropBase )
             {
                 SeqPropBase.IntensityData = data;
                 m_CalculatedCount = changeCount;
             }
-            return true;
         }
         #endregion
 
@@ -211,11 +210,11 @@ namespace ZenteTro
         /// <summary>Gives the events lying wholly between startCSec and endCSec the effect; returns how many changed</summary>
         public int Modify(int startCSec, int endCSec, string effect)
         {
-            List<SeqEvent> newEvents = m_Events.Select(e => ( e.Start >= startCSec && e.End <= endCSec ) ? new SeqEvent(e.Start, e.End, e.StartIntensity, e.EndIntensity, effect) : e).ToList();
-            int count = m_Events.Where(e => e.Start >= startCSec && e.End <= endCSec).Count();
+            Func<SeqEvent, bool> inSpan = e => e.Start >= startCSec && e.End <= endCSec;
+            int count = m_Events.Count(inSpan);
             if ( count == 0 ) return 0;
             PushUndo();
-            m_Events = newEvents;
+            m_Events = m_Events.Select(e => inSpan(e) ? new SeqEvent(e.Start, e.End, e.StartIntensity, e.EndIntensity, effect) : e).ToList();
             Changed();
             return count;
         }
@@ -264,10 +263,11 @@ namespace ZenteTro
         /// <summary>Moves the event starts and ends lying on the old timing mark to the new one</summary>
         public void MoveEventsWithTimingMark(int oldCSec, int newCSec)
         {
-            if ( !m_Events.Any(e => e.Start == oldCSec || e.End == oldCSec) ) return;
+            Func<SeqEvent, bool> onMark = e => e.Start == oldCSec || e.End == oldCSec;
+            if ( !m_Events.Any(onMark) ) return;
             PushUndo();
-            List<SeqEvent> moved = m_Events.Where(e => e.Start == oldCSec || e.End == oldCSec).Select(e => new SeqEvent(e.Start == oldCSec ? newCSec : e.Start, e.End == oldCSec ? newCSec : e.End, e.StartIntensity, e.EndIntensity, e.Effect)).ToList();
-            m_Events = m_Events.Where(e => e.Start != oldCSec && e.End != oldCSec).ToList();
+            List<SeqEvent> moved = m_Events.Where(onMark).Select(e => new SeqEvent(e.Start == oldCSec ? newCSec : e.Start, e.End == oldCSec ? newCSec : e.End, e.StartIntensity, e.EndIntensity, e.Effect)).ToList();
+            m_Events = m_Events.Where(e => !onMark(e)).ToList();
             foreach ( SeqEvent evt in moved.Where(e => e.End > e.Start) )
             {
                 Clear(evt.Start, evt.End);
@@ -281,7 +281,7 @@ namespace ZenteTro
         /// <summary>The event at startCSec, else the first one in the span</summary>
         public bool GetEffectBoundary(int startCSec, int endCSec, out string effect, out int eventStart, out int eventEnd)
         {
-            SeqEvent evt = m_Events.FirstOrDefault(e => e.Start <= startCSec && e.End > startCSec) ?? m_Events.FirstOrDefault(e => e.Start >= startCSec && e.Start < endCSec);
+            SeqEvent evt = EventAt(startCSec) ?? m_Events.FirstOrDefault(e => e.Start >= startCSec && e.Start < endCSec);
             effect = ( evt != null ) ? evt.Effect : null;
             eventStart = ( evt != null ) ? evt.Start : 0;
             eventEnd = ( evt != null ) ? evt.End : 0;

@@ -14,7 +14,7 @@ namespace LORCOMMONUTILSLib
 
     public class RALLEREXPath
     {
-        public const string DataFolderVariable = "PIXELEDITOR_DATA";
+        private const string DataFolderVariable = "PIXELEDITOR_DATA";
 
         public string this[enumRALLEREXPathID id]
         {
