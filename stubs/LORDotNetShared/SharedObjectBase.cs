@@ -87,7 +87,7 @@ namespace LORDotNetShared
         private PropertyInfo[] SavedProperties()
         {
             return Array.FindAll(GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance), pi =>
-                pi.CanRead && pi.CanWrite && pi.GetSetMethod() != null && pi.GetIndexParameters().Length == 0 &&
+                pi.CanRead && pi.GetSetMethod() != null && pi.GetIndexParameters().Length == 0 &&
                 !pi.IsDefined(typeof(XmlIgnoreAttribute), true));
         }
     }

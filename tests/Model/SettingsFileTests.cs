@@ -46,7 +46,7 @@ namespace PixelEditor.Tests.Model
         }
 
         /// <summary>A preview with a line prop, a matrix prop and a group of both, registered in SharedObjects</summary>
-        internal static PreviewClass BuildPreview()
+        private static PreviewClass BuildPreview()
         {
             PreviewClass preview = new PreviewClass { Name = "Yard", BackgroundFile = "yard.png", AspectRatio = 1.5 };
             PropClass line = new PropClass { Name = "Eave", NodesPerString = 10, ColorOrder = "GRB", offsetX = -0.5, Rotation = 90 };
