@@ -17,17 +17,12 @@ namespace ZenteTro
         private static readonly SharedObjectCollection<PreviewClass> m_previews = new SharedObjectCollection<PreviewClass>("Previews");
         private static readonly SharedObjectCollection<PaletteClass> m_palettes = new SharedObjectCollection<PaletteClass>("Palettes");
 
-        static SharedObjects()
-        {
-            SaveSettings = true;
-        }
-
         public static SharedObjectCollection<PreviewClass> previews { get { return m_previews; } }
         public static SharedObjectCollection<PaletteClass> palettes { get { return m_palettes; } }
         public static string SharedXmlFileName { get; set; }
 
         /// <summary>false: Save writes nothing (the settings file could not be read)</summary>
-        public static bool SaveSettings { get; set; }
+        public static bool SaveSettings { get; set; } = true;
 
         /// <summary>Registers a collection for the settings file; it takes the place of one registered under the same XmlTag</summary>
         public static void AddCollection(ISharedObjectCollection collection)
