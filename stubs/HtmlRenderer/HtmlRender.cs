@@ -1,6 +1,7 @@
 // Stand-in for HtmlRenderer (CssData, HtmlRender): draws the text of the simple HTML that EffectText builds,
 // e.g. <div class='PEMAIN'>text</div>, in the font size (px) and colour the style sheet gives that element,
 // into an image sized to the text. Tags inside the text are left out; entities are decoded.
+// Only the members EffectText calls.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -14,24 +15,12 @@ namespace HtmlRenderer
     public class CssData
     {
         // rules in the order of the style sheet: selector -> declarations (property -> value)
-        internal readonly List<KeyValuePair<string, Dictionary<string, string>>> Rules = new List<KeyValuePair<string, Dictionary<string, string>>>();
+        private readonly List<KeyValuePair<string, Dictionary<string, string>>> m_rules = new List<KeyValuePair<string, Dictionary<string, string>>>();
 
-        private const string DefaultStylesheet = "* { font-size: 16px; color: black; }";
-
-        /// <summary>Reads "selector, selector { property: value; ... }" rules, after the default ones when combineWithDefault.</summary>
+        /// <summary>Reads "selector, selector { property: value; ... }" rules (what the rules leave open GetValue leaves null).</summary>
         public static CssData Parse(string stylesheet, bool combineWithDefault)
         {
             CssData css = new CssData();
-            if (combineWithDefault)
-            {
-                css.AddRules(DefaultStylesheet);
-            }
-            css.AddRules(stylesheet);
-            return css;
-        }
-
-        private void AddRules(string stylesheet)
-        {
             foreach (Match rule in Regex.Matches(stylesheet, @"([^{}]+)\{([^}]*)\}"))
             {
                 Dictionary<string, string> declarations = new Dictionary<string, string>();
@@ -45,20 +34,20 @@ namespace HtmlRenderer
                 }
                 foreach (string selector in rule.Groups[1].Value.Split(','))
                 {
-                    Rules.Add(new KeyValuePair<string, Dictionary<string, string>>(selector.Trim(), declarations));
+                    css.m_rules.Add(new KeyValuePair<string, Dictionary<string, string>>(selector.Trim(), declarations));
                 }
             }
+            return css;
         }
 
-        /// <summary>The value the rules give an element (tag and class may be empty for bare text), or null.</summary>
+        /// <summary>The value the rules ("tag" or "tag.class") give an element (tag is empty for bare text), or null.</summary>
         internal string GetValue(string tag, string cssClass, string property)
         {
             string value = null;
-            foreach (KeyValuePair<string, Dictionary<string, string>> rule in Rules)
+            foreach (KeyValuePair<string, Dictionary<string, string>> rule in m_rules)
             {
                 string s = rule.Key;
-                bool match = s == "*" || (tag.Length > 0 && s == tag) || (cssClass.Length > 0 && (s == "." + cssClass || s == tag + "." + cssClass));
-                if (match && rule.Value.ContainsKey(property))
+                if (tag.Length > 0 && (s == tag || s == tag + "." + cssClass) && rule.Value.ContainsKey(property))
                 {
                     value = rule.Value[property];
                 }
@@ -69,7 +58,7 @@ namespace HtmlRenderer
 
     public static class HtmlRender
     {
-        /// <summary>Draws the text of html on a transparent image just big enough for it (at most maxWidth x maxHeight when they are above 0).</summary>
+        /// <summary>Draws the text of html on a transparent image just big enough for it (EffectText gives no maximum size).</summary>
         public static Image RenderToImageGdiPlus(string html, int maxWidth, int maxHeight, TextRenderingHint textRenderingHint, CssData cssData)
         {
             Match element = Regex.Match(html, @"^\s*<(\w+)([^>]*)>");
@@ -91,14 +80,6 @@ namespace HtmlRenderer
                 {
                     SizeF textSize = g.MeasureString(text, font, PointF.Empty, StringFormat.GenericTypographic);
                     size = new Size(Math.Max(1, (int)Math.Ceiling(textSize.Width)), Math.Max(1, (int)Math.Ceiling(font.GetHeight(g))));
-                }
-                if (maxWidth > 0)
-                {
-                    size.Width = Math.Min(size.Width, maxWidth);
-                }
-                if (maxHeight > 0)
-                {
-                    size.Height = Math.Min(size.Height, maxHeight);
                 }
 
                 Bitmap image = new Bitmap(size.Width, size.Height, PixelFormat.Format32bppArgb);

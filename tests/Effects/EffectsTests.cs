@@ -12,10 +12,6 @@ using ZenteTro;
 
 namespace PixelEditor.Tests.Effects
 {
-    // The effects share static random generators: these tests seed them and run alone.
-    [CollectionDefinition("Effects", DisableParallelization = true)]
-    public class EffectsCollection { }
-
     /// <summary>A temp folder with a 4x4 red picture and 5x3, 8-frame uncompressed movies (24 and 32 bit).</summary>
     public sealed class EffectFiles : IDisposable
     {
@@ -80,7 +76,7 @@ namespace PixelEditor.Tests.Effects
         }
     }
 
-    [Collection("Effects")]
+    // The effects share static random generators: Run seeds them (the tests run one at a time, TestAssembly.cs).
     public class EffectsTests : IClassFixture<EffectFiles>
     {
         const string Palette = "FFFF0000,FFFF0000,1;FF00FF00,FF00FF00,1;FF0000FF,FF0000FF,1;0";
