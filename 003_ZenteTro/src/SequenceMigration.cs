@@ -11,18 +11,9 @@ namespace ZenteTro
         /// <summary>The channels of the prop that the Sequence Editor file holds</summary>
         private static List<SESequenceClass.Channel> SEChannels(SequencePropPE seqprop)
         {
-            List<SESequenceClass.Channel> channels = new List<SESequenceClass.Channel>();
             PropClass prop = seqprop.PropOrGroup as PropClass;
-            if ( prop == null ) return channels;
-            foreach ( PropNodeClass node in prop.NodeList )
-            {
-                for ( int channelIdx = 0; channelIdx < node.ChannelCount; ++channelIdx )
-                {
-                    SESequenceClass.Channel LORSeqChan = seqprop.Sequence.FindSEChannel(node.Channels[channelIdx]);
-                    if ( LORSeqChan != null ) channels.Add(LORSeqChan);
-                }
-            }
-            return channels;
+            if ( prop == null ) return new List<SESequenceClass.Channel>();
+            return prop.NodeList.SelectMany(node => node.Channels).Select(ch => seqprop.Sequence.FindSEChannel(ch)).Where(ch => ch != null).ToList();
         }
 
         /// <summary>
