@@ -37,19 +37,8 @@ namespace SelroVo
         {
             PaletteClass palette = (PaletteClass)listBoxPalettes.SelectedItem;
             string name;
-            if (InputBox.ShowDialog("Rename Palette", "Enter palette name:", palette.Name, out name) != DialogResult.OK)
+            if (!InputBox.AskName("Rename Palette", "Enter palette name:", palette.Name, SharedObjects.palettes, palette, out name))
             {
-                return;
-            }
-            name = name.Trim();
-            if (string.IsNullOrEmpty(name))
-            {
-                return;
-            }
-            PaletteClass existing = SharedObjects.palettes.FindByName(name);
-            if (existing != null && existing != palette)
-            {
-                MessageBox.Show("That name is already in use.", "Rename Palette");
                 return;
             }
             palette.Name = name;
@@ -60,7 +49,7 @@ namespace SelroVo
         private void buttonDelete_Click(object sender, EventArgs e)
         {
             PaletteClass palette = (PaletteClass)listBoxPalettes.SelectedItem;
-            if (MessageBox.Show("Delete the palette \"" + palette.Name + "\"?", "Delete Palette", MessageBoxButtons.YesNo) != DialogResult.Yes)
+            if (!InputBox.ConfirmDelete("Palette", palette.Name))
             {
                 return;
             }

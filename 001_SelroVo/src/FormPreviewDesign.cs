@@ -137,7 +137,7 @@ namespace SelroVo
         private void buttonDeleteProp_Click(object sender, EventArgs e)
         {
             PropClass prop = (PropClass)listBoxProps.SelectedItem;
-            if (MessageBox.Show("Delete the prop \"" + prop.Name + "\"?", "Delete Prop", MessageBoxButtons.YesNo) != DialogResult.Yes)
+            if (!InputBox.ConfirmDelete("Prop", prop.Name))
             {
                 return;
             }
@@ -162,7 +162,7 @@ namespace SelroVo
         private void buttonDeleteGroup_Click(object sender, EventArgs e)
         {
             PropGroup group = (PropGroup)listBoxGroups.SelectedItem;
-            if (MessageBox.Show("Delete the group \"" + group.Name + "\"?", "Delete Group", MessageBoxButtons.YesNo) != DialogResult.Yes)
+            if (!InputBox.ConfirmDelete("Group", group.Name))
             {
                 return;
             }

@@ -27,26 +27,6 @@ namespace SelroVo
             buttonRename.Enabled = buttonDelete.Enabled = (listBoxPreviews.SelectedIndex >= 0);
         }
 
-        private bool AskName(string title, PreviewClass current, out string name)
-        {
-            if (InputBox.ShowDialog(title, "Enter preview name:", (current != null) ? current.Name : "New preview", out name) != DialogResult.OK)
-            {
-                return false;
-            }
-            name = name.Trim();
-            if (string.IsNullOrEmpty(name))
-            {
-                return false;
-            }
-            PreviewClass existing = SharedObjects.previews.FindByName(name);
-            if (existing != null && existing != current)
-            {
-                MessageBox.Show("That name is already in use.", title);
-                return false;
-            }
-            return true;
-        }
-
         private void listBoxPreviews_SelectedIndexChanged(object sender, EventArgs e)
         {
             EnableButtons();
@@ -55,7 +35,7 @@ namespace SelroVo
         private void buttonAdd_Click(object sender, EventArgs e)
         {
             string name;
-            if (!AskName("Add Preview", null, out name))
+            if (!InputBox.AskName("Add Preview", "Enter preview name:", "New preview", SharedObjects.previews, null, out name))
             {
                 return;
             }
@@ -70,7 +50,7 @@ namespace SelroVo
         {
             PreviewClass preview = (PreviewClass)listBoxPreviews.SelectedItem;
             string name;
-            if (!AskName("Rename Preview", preview, out name))
+            if (!InputBox.AskName("Rename Preview", "Enter preview name:", preview.Name, SharedObjects.previews, preview, out name))
             {
                 return;
             }
@@ -82,7 +62,7 @@ namespace SelroVo
         private void buttonDelete_Click(object sender, EventArgs e)
         {
             PreviewClass preview = (PreviewClass)listBoxPreviews.SelectedItem;
-            if (MessageBox.Show("Delete the preview \"" + preview.Name + "\"?", "Delete Preview", MessageBoxButtons.YesNo) != DialogResult.Yes)
+            if (!InputBox.ConfirmDelete("Preview", preview.Name))
             {
                 return;
             }

@@ -1,11 +1,13 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using LORDotNetShared;
+using ZenteTro;
 
 namespace SelroVo
 {
     /// <summary>
-    /// Asks for one line of text.
+    /// Asks for one line of text, a name, or a yes to a deletion.
     /// </summary>
     public static class InputBox
     {
@@ -55,6 +57,37 @@ namespace SelroVo
                 value = textBox.Text;
                 return result;
             }
+        }
+
+        /// <summary>
+        /// Asks for a name that no other object of the collection has (current keeps its own); false when cancelled or empty.
+        /// </summary>
+        public static bool AskName<T>(string title, string prompt, string defaultValue, SharedObjectCollection<T> collection, T current, out string name) where T : SharedObjectBase, new()
+        {
+            if (ShowDialog(title, prompt, defaultValue, out name) != DialogResult.OK)
+            {
+                return false;
+            }
+            name = name.Trim();
+            if (string.IsNullOrEmpty(name))
+            {
+                return false;
+            }
+            T existing = collection.FindByName(name);
+            if (existing != null && existing != current)
+            {
+                MessageBox.Show("That name is already in use.", title);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Asks whether to delete the kind (e.g. "Prop") of that name.
+        /// </summary>
+        public static bool ConfirmDelete(string kind, string name)
+        {
+            return MessageBox.Show("Delete the " + kind.ToLower() + " \"" + name + "\"?", "Delete " + kind, MessageBoxButtons.YesNo) == DialogResult.Yes;
         }
     }
 }
