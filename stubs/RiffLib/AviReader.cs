@@ -97,10 +97,7 @@ namespace RiffLib
                     }
                 }
                 BitmapData data = CurrentBitmap.LockBits(new Rectangle(0, 0, m_width, m_height), ImageLockMode.WriteOnly, PixelFormat.Format32bppRgb);
-                for (int y = 0; y < m_height; y++)
-                {
-                    Marshal.Copy(pixels, y * m_width, data.Scan0 + y * data.Stride, m_width);
-                }
+                Marshal.Copy(pixels, 0, data.Scan0, pixels.Length);   // 32-bit rows have no padding
                 CurrentBitmap.UnlockBits(data);
             }
             if (moveNext)
