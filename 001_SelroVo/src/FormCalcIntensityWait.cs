@@ -23,7 +23,7 @@ namespace SelroVo
 
         private void FormCalcIntensityWait_Shown(object sender, EventArgs e)
         {
-            List<SequencePropPE> seqprops = MigrationList ?? RemovalList ?? new List<SequencePropPE>();
+            List<SequencePropPE> seqprops = MigrationList ?? RemovalList;
             labelStatus.Text = (MigrationList != null) ? "Copying Sequence Editor data into the Pixel Editor..." : "Removing prop channel data from the Sequence Editor...";
             progressBar.Maximum = Math.Max(1, seqprops.Count);
             Refresh();

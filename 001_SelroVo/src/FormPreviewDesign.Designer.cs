@@ -42,7 +42,6 @@ namespace SelroVo
             this.labelMembers = new System.Windows.Forms.Label();
             this.checkedListBoxMembers = new System.Windows.Forms.CheckedListBox();
             this.buttonClose = new System.Windows.Forms.Button();
-            this.openFileDialogBackground = new System.Windows.Forms.OpenFileDialog();
             this.SuspendLayout();
             // 
             // labelProps
@@ -185,11 +184,6 @@ namespace SelroVo
             this.buttonClose.Text = "Close";
             this.buttonClose.UseVisualStyleBackColor = true;
             // 
-            // openFileDialogBackground
-            // 
-            this.openFileDialogBackground.Filter = "Images|*.png;*.jpg;*.jpeg;*.bmp;*.gif|All files|*.*";
-            this.openFileDialogBackground.Title = "Background Image";
-            // 
             // FormPreviewDesign
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -238,6 +232,5 @@ namespace SelroVo
         private System.Windows.Forms.Label labelMembers;
         private System.Windows.Forms.CheckedListBox checkedListBoxMembers;
         private System.Windows.Forms.Button buttonClose;
-        private System.Windows.Forms.OpenFileDialog openFileDialogBackground;
     }
 }

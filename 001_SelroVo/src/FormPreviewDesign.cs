@@ -174,15 +174,21 @@ namespace SelroVo
 
         private void buttonBackground_Click(object sender, EventArgs e)
         {
-            if (openFileDialogBackground.ShowDialog(this) != DialogResult.OK)
+            // made on click: Mono writes its file dialog settings when one is made
+            using (OpenFileDialog openFileDialog = new OpenFileDialog())
             {
-                return;
+                openFileDialog.Filter = "Images|*.png;*.jpg;*.jpeg;*.bmp;*.gif|All files|*.*";
+                openFileDialog.Title = "Background Image";
+                if (openFileDialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                using (Image image = Image.FromFile(openFileDialog.FileName))
+                {
+                    m_preview.AspectRatio = (double)image.Width / image.Height;
+                }
+                m_preview.BackgroundFile = openFileDialog.FileName;
             }
-            using (Image image = Image.FromFile(openFileDialogBackground.FileName))
-            {
-                m_preview.AspectRatio = (double)image.Width / image.Height;
-            }
-            m_preview.BackgroundFile = openFileDialogBackground.FileName;
             labelBackground.Text = m_preview.BackgroundFile;
             m_changed = true;
         }
