@@ -169,13 +169,14 @@ namespace SelroVoControls
             if (InputBox.ShowDialog("Save palette", "Enter palette name", comboBoxPalettes.Text, out s) == DialogResult.Cancel)
                 return;
 
-            if (String.IsNullOrEmpty(s) || s.Trim().Length == 0)
+            s = s.Trim();
+            if (s.Length == 0)
             {
                 MessageBox.Show("Name cannot be empty!", "Error");
                 return;
             }
 
-            var palette = SharedObjects.palettes.FindByName(s.Trim());
+            var palette = SharedObjects.palettes.FindByName(s);
             if (palette != null)
             {
                 if (MessageBox.Show("Overwrite " + palette.Name + "?", "Overwrite Palette", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
@@ -183,7 +184,7 @@ namespace SelroVoControls
             }
             else
             {
-                palette = new PaletteClass { Name = s.Trim() };
+                palette = new PaletteClass { Name = s };
                 SharedObjects.palettes.Add(palette);
             }
             palette.String2Palette(EffectGenerator.buffer.Palette2String());
