@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using FenbeVio;
 using ZenteTro;
@@ -16,10 +17,7 @@ namespace SelroVo
         private void LoadList()
         {
             listBoxPalettes.Items.Clear();
-            foreach (PaletteClass palette in SharedObjects.palettes.ObjecList())
-            {
-                listBoxPalettes.Items.Add(palette);
-            }
+            listBoxPalettes.Items.AddRange(SharedObjects.palettes.ObjecList().ToArray());
             EnableButtons();
         }
 

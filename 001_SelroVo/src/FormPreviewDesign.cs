@@ -183,9 +183,17 @@ namespace SelroVo
                 {
                     return;
                 }
-                using (Image image = Image.FromFile(openFileDialog.FileName))
+                try
                 {
-                    m_preview.AspectRatio = (double)image.Width / image.Height;
+                    using (Image image = Image.FromFile(openFileDialog.FileName))
+                    {
+                        m_preview.AspectRatio = (double)image.Width / image.Height;
+                    }
+                }
+                catch (Exception)
+                {
+                    MessageBox.Show(this, openFileDialog.FileName + " is not an image that can be read.", "Background Image");
+                    return;
                 }
                 m_preview.BackgroundFile = openFileDialog.FileName;
             }

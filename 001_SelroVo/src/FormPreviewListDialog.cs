@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using ZenteTro;
 
@@ -15,10 +16,7 @@ namespace SelroVo
         private void LoadList()
         {
             listBoxPreviews.Items.Clear();
-            foreach (PreviewClass preview in SharedObjects.previews.ObjecList())
-            {
-                listBoxPreviews.Items.Add(preview);
-            }
+            listBoxPreviews.Items.AddRange(SharedObjects.previews.ObjecList().ToArray());
             EnableButtons();
         }
 
