@@ -15,7 +15,8 @@ namespace SelroVo
 
         public static bool Enabled { get; set; }
 
-        public static event EventHandler ConnectionFailure;
+        // the stand-in never loses its connection
+        public static event EventHandler ConnectionFailure { add { } remove { } }
 
         /// <summary>Channel intensities of the last block sent, keyed "devtype:netnum:unitnum:circuit".</summary>
         public static Dictionary<string, byte> LastBlock
@@ -63,15 +64,6 @@ namespace SelroVo
             lock (blockLock)
             {
                 m_lastBlock = new Dictionary<string, byte>();
-            }
-        }
-
-        private static void OnConnectionFailure()
-        {
-            EventHandler handler = ConnectionFailure;
-            if (handler != null)
-            {
-                handler(null, EventArgs.Empty);
             }
         }
     }

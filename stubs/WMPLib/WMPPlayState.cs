@@ -1,4 +1,4 @@
-// Stand-in for the play states of the Windows Media Player COM interop (WMPLib).
+// Stand-in for the play states of the Windows Media Player COM interop (WMPLib): the ones the program uses.
 namespace WMPLib
 {
     public enum WMPPlayState
@@ -7,14 +7,6 @@ namespace WMPLib
         wmppsStopped,
         wmppsPaused,
         wmppsPlaying,
-        wmppsScanForward,
-        wmppsScanReverse,
-        wmppsBuffering,
-        wmppsWaiting,
-        wmppsMediaEnded,
-        wmppsTransitioning,
-        wmppsReady,
-        wmppsReconnecting,
-        wmppsLast
+        wmppsMediaEnded
     }
 }

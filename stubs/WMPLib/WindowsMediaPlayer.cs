@@ -20,13 +20,7 @@ namespace WMPLib
         private double m_position;
         private string m_url = string.Empty;
 
-        public WindowsMediaPlayer()
-        {
-            playState = WMPPlayState.wmppsUndefined;
-        }
-
         public WindowsMediaPlayer(IContainer container)
-            : this()
         {
             container.Add(this);
         }
@@ -88,12 +82,6 @@ namespace WMPLib
             m_clock.Reset();
             m_position = 0;
             playState = WMPPlayState.wmppsStopped;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            stop();
-            base.Dispose(disposing);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Threading;
@@ -15,7 +16,7 @@ namespace SelroVoControls
     /// </summary>
     public class PE_Timeline_Control : UserControl
     {
-        public const int RulerHeight = 20;
+        private const int RulerHeight = 20;
         private static readonly int[] WaveformHeights = new int[] { 0, 40, 80, 140 };
 
         private int m_TotalCentiseconds;
@@ -47,17 +48,6 @@ namespace SelroVoControls
             }
         }
 
-        public double PixelsPerCentisecond
-        {
-            get { return m_PixelsPerCentisecond; }
-            set
-            {
-                m_PixelsPerCentisecond = Math.Max(0.01, Math.Min(20, value));
-                FirstCentisecond = m_FirstCentisecond;
-                OnViewChanged();
-            }
-        }
-
         public int FirstCentisecond
         {
             get { return m_FirstCentisecond; }
@@ -81,7 +71,7 @@ namespace SelroVoControls
         {
             int centisecond = Pixel2Centisecond(pixel);
             m_PixelsPerCentisecond = Math.Max(0.01, Math.Min(20, m_PixelsPerCentisecond * factor));
-            m_FirstCentisecond = -1;
+            m_FirstCentisecond = -1;   // so that setting it raises ViewChanged
             FirstCentisecond = centisecond - (int)(pixel / m_PixelsPerCentisecond);
         }
 
@@ -160,7 +150,7 @@ namespace SelroVoControls
         }
 
         /// <summary>The loudest sample of every centisecond of a WAV (NAudio) or MP3 (NLayer) file</summary>
-        public static float[] ReadPeaks(string musicFilename)
+        private static float[] ReadPeaks(string musicFilename)
         {
             if (Path.GetExtension(musicFilename).Equals(".mp3", StringComparison.OrdinalIgnoreCase))
             {
@@ -179,7 +169,7 @@ namespace SelroVoControls
         private static float[] ReadPeaks(Func<float[], int, int> read, int sampleRate, int channels)
         {
             float[] buffer = new float[sampleRate * channels];
-            System.Collections.Generic.List<float> peaks = new System.Collections.Generic.List<float>();
+            List<float> peaks = new List<float>();
             long sample = 0;   // samples of all channels read so far
             int count;
             while ((count = read(buffer, buffer.Length)) > 0)
