@@ -60,7 +60,7 @@ namespace SelroVo
         }
 
         /// <summary>
-        /// Asks for a name that no other object of the collection has (current keeps its own); false when cancelled or empty.
+        /// Asks for a name that no other object of the collection has (current keeps its own); false when cancelled, empty or in use.
         /// </summary>
         public static bool AskName<T>(string title, string prompt, string defaultValue, SharedObjectCollection<T> collection, T current, out string name) where T : SharedObjectBase, new()
         {
@@ -71,6 +71,7 @@ namespace SelroVo
             name = name.Trim();
             if (string.IsNullOrEmpty(name))
             {
+                MessageBox.Show("Name cannot be empty!", "Error");
                 return false;
             }
             T existing = collection.FindByName(name);

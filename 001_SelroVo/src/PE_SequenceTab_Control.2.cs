@@ -705,6 +705,8 @@ public partial class PE_SequenceTab_Control : UserControl
             }
 
             m_seq.PropViews.DeleteView(viewName);
+            toolStripComboBoxPropView.SelectedIndex = 0;  // the Default view shows every prop
+            toolStripComboBoxPropView.Items.Remove(viewName);
         }
 
         List<string> DisplayedPropIds()

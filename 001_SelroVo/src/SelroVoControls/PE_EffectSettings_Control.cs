@@ -89,6 +89,7 @@ namespace SelroVoControls
 
         private void LoadPalette()
         {
+            bool defaultsShown = false;
             for (int i = 0; i < PaletteSize; i++)
             {
                 Color startColor, endColor;
@@ -97,6 +98,7 @@ namespace SelroVoControls
                 {
                     startColor = endColor = DefaultColors[i];
                     active = i < 2;
+                    defaultsShown = true;
                 }
                 checkBoxActive[i].Checked = active;
                 buttonStartColor[i].BackColor = startColor;
@@ -104,6 +106,10 @@ namespace SelroVoControls
             }
             checkBoxStartEnd.Checked = EffectGenerator.buffer.StartEndColors;
             EnableEndColors();
+
+            // the default colours shown become the generator's palette
+            if (defaultsShown)
+                SavePalette();
         }
 
         // the palette shown goes to the generator
