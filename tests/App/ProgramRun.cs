@@ -5,7 +5,10 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using FenbeVio;
+using OpenTK;
 using SelroVo;
+using SelroVoControls;
 using ZenteTro;
 
 namespace PixelEditor.Tests.App
@@ -19,6 +22,7 @@ namespace PixelEditor.Tests.App
         private AppDomain domain;
         private ProgramRun inDomain;
         private Form1 form;
+        private readonly List<string> messages = new List<string>();
 
         /// <summary>Starts the program with its data (settings file and registry) in dataFolder.</summary>
         public static ProgramRun Start(string dataFolder)
@@ -30,12 +34,12 @@ namespace PixelEditor.Tests.App
             return new ProgramRun { domain = domain, inDomain = run };
         }
 
-        /// <summary>Leaves the program by File > Exit and ends the run.</summary>
+        /// <summary>Leaves the program by File > Exit, without saving what is unsaved, and ends the run.</summary>
         public void Dispose()
         {
             try
             {
-                inDomain.Click("exitToolStripMenuItem");
+                inDomain.Click("exitToolStripMenuItem", inDomain.Tabs.Where(tab => tab.EndsWith(" *")).Select(tab => "Unsaved Changes: No").ToArray());
             }
             finally
             {
@@ -78,11 +82,81 @@ namespace PixelEditor.Tests.App
             }
         }
 
-        public void Click(string name)
+        /// <summary>
+        /// Clicks the menu item, then uses the windows it opens in turn: a step "title: action" waits until the window of that title
+        /// is the top one. In a message box the action is the button to press (the box's text goes to Messages); in another window
+        /// it clicks the control of that name, picks the item of a list box ("listBoxName=item"), or else is typed into the
+        /// window's text box before OK (an input box, a file dialog).
+        /// </summary>
+        public void Click(string name, params string[] steps)
         {
-            Item(name).PerformClick();
+            Queue<string> todo = new Queue<string>(steps);
+            int waited = 0;
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    Form top = Application.OpenForms.Cast<Form>().Last(f => f.Visible);
+                    string[] step = (todo.Count > 0) ? todo.Peek().Split(new[] { ": " }, 2, StringSplitOptions.None) : null;
+                    if (step != null && top.Text == step[0] && top.DialogResult == DialogResult.None)
+                    {
+                        todo.Dequeue();
+                        Use(top, step[1]);
+                        waited = 0;
+                    }
+                    else if (++waited > 100 && top != form)
+                    {
+                        top.Close();   // a step that never comes: the windows close and the click ends
+                    }
+                };
+                timer.Start();
+                Item(name).PerformClick();
+                while (todo.Count > 0 && waited <= 100)
+                {
+                    Pump();
+                }
+            }
             Pump();
+            if (todo.Count > 0)
+            {
+                throw new InvalidOperationException("Not shown: " + todo.Peek());
+            }
         }
+
+        private void Use(Form window, string action)
+        {
+            if (window.GetType().Name == "MessageBoxForm")
+            {
+                messages.Add(window.Text + ": " + window.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window));
+                window.Controls.OfType<Button>().Single(b => b.Text == action).PerformClick();
+                return;
+            }
+            string[] pick = action.Split('=');
+            Control control = window.Controls.Find(pick[0], true).FirstOrDefault();
+            if (pick.Length == 2)
+            {
+                ListBox list = (ListBox)control;
+                list.SelectedIndex = list.FindStringExact(pick[1]);
+            }
+            else if (control != null)
+            {
+                // it may open a window of its own: clicked once this step is done
+                window.BeginInvoke(new Action(((IButtonControl)control).PerformClick));
+            }
+            else
+            {
+                AllControls(window).First(c => c is TextBox || (c as ComboBox)?.DropDownStyle == ComboBoxStyle.DropDown).Text = action;
+                window.AcceptButton.PerformClick();
+            }
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+        }
+
+        /// <summary>The texts of the message boxes answered so far, as "title: text".</summary>
+        public string[] Messages { get { return messages.ToArray(); } }
 
         public bool IsEnabled(string name)
         {
@@ -128,15 +202,24 @@ namespace PixelEditor.Tests.App
             mruFiles.AddFile(path);
         }
 
-        /// <summary>Adds a preview with one line prop, as Manage Previews does, and answers its id.</summary>
+        /// <summary>Adds a preview with two line props, Line and Arch, as Manage Previews and Preview Design do, and answers its id.</summary>
         public string AddPreview(string name)
         {
             PreviewClass preview = new PreviewClass { Name = name };
             preview.props.Add(new PropClass { Name = "Line", NodesPerString = 4 });
+            preview.props.Add(new PropClass { Name = "Arch", NodesPerString = 2, StartCircuit = 13 });
             SharedObjects.previews.Add(preview);
             preview.Init();
             return preview.id;
         }
+
+        /// <summary>Adds a palette, as the effect generator's palette Save does.</summary>
+        public void AddPalette(string name)
+        {
+            SharedObjects.palettes.Add(new PaletteClass { Name = name });
+        }
+
+        public string[] PaletteNames { get { return SharedObjects.palettes.NameList().ToArray(); } }
 
         /// <summary>What File > Open does with the chosen file.</summary>
         public void Open(string path)
@@ -158,6 +241,84 @@ namespace PixelEditor.Tests.App
 
         public string[] PreviewNames { get { return SharedObjects.previews.NameList().ToArray(); } }
 
-        public bool ControllingLights { get { return CommClient.Enabled; } }
+        private PE_SequenceTab_Control Tab
+        {
+            get { return (PE_SequenceTab_Control)typeof(Form1).GetField("CurrentSeqTabCtl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form); }
+        }
+
+        private T Find<T>(string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        private SeqEventCollectionPE Track(string prop)
+        {
+            var seq = (SequenceClass)typeof(PE_SequenceTab_Control).GetField("m_seq", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Tab);
+            return ((SequencePropPE)seq.SeqPropList.First(p => p.PropName == prop)).GetEventTrackPE(0);
+        }
+
+        /// <summary>An event at 100 % on the prop in the open sequence.</summary>
+        public void AddEvent(string prop, int start, int end, string effect)
+        {
+            Track(prop).Add(start, end, 100, 100, effect);
+        }
+
+        /// <summary>The lit events of the prop in the open sequence, as "start-end:effect".</summary>
+        public string[] Events(string prop)
+        {
+            return Track(prop).Events.Where(e => e.StartIntensity > 0 || e.EndIntensity > 0).Select(e => e.Start + "-" + e.End + ":" + e.Effect).ToArray();
+        }
+
+        /// <summary>A click with the Select tool on the cell of the row at the centisecond.</summary>
+        public void ClickCell(int row, int centisecond)
+        {
+            int x = Find<PE_Timeline_Control>("timelineControl").Centisecond2Pixel(centisecond) + 2;
+            int y = row * Find<ListBox>("ListBoxProps").ItemHeight + 2;
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
+            foreach (string handler in new[] { "OnMouseDown", "OnMouseUp" })
+            {
+                typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Find<GLControl>("glControlGrid"), new object[] { e });
+            }
+            Pump();
+        }
+
+        /// <summary>A key pressed in the main window.</summary>
+        public void Key(Keys keys)
+        {
+            typeof(Form1).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new Message(), keys });
+            Pump();
+        }
+
+        /// <summary>A right click at x, y on the effect thumbnails of the left window, then Copy in the menu it opens.</summary>
+        public void CopyThumbnail(int x, int y)
+        {
+            GLControl left = Find<GLControl>("glControl1");
+            left.Refresh();
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(left, new object[] { new MouseEventArgs(MouseButtons.Right, 1, x, y, 0) });
+            Pump();
+            var menu = (ContextMenuStrip)typeof(Form1).GetField("contextMenuStrip1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            menu.Items["copyToolStripMenuItem1"].PerformClick();
+            Pump();
+        }
+
+        public int TimelineHeight { get { return Find<PE_Timeline_Control>("timelineControl").Height; } }
+
+        /// <summary>How many pixels high the timeline draws the waveform at each centisecond, once it has read the music.</summary>
+        public int[] WaveformHeights(params int[] centiseconds)
+        {
+            PE_Timeline_Control timeline = Find<PE_Timeline_Control>("timelineControl");
+            using (Bitmap bitmap = new Bitmap(timeline.Width, timeline.Height))
+            {
+                int[] heights = new int[centiseconds.Length];
+                for (int i = 0; i < 100 && heights.All(h => h == 0); i++)
+                {
+                    Pump();
+                    timeline.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
+                    heights = centiseconds.Select(cs => Enumerable.Range(0, bitmap.Height)
+                        .Count(y => bitmap.GetPixel(timeline.Centisecond2Pixel(cs), y).ToArgb() == Color.FromArgb(0, 160, 0).ToArgb())).ToArray();
+                }
+                return heights;
+            }
+        }
     }
 }

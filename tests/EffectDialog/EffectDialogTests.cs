@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using FenbeVio;
 using SelroVo;
 using Xunit;
 using ZenteTro;
@@ -51,6 +52,15 @@ namespace PixelEditor.Tests.EffectDialog
             using (var dialog = new FormEffectSettings())
             {
                 Control left = Find(dialog, "effectSettingsLeft");
+
+                // the palette as first shown (red and green in use), saved by name, holds those colours
+                dialog.Show();
+                AnswerInputBox("Save palette", "Warm");
+                ((Button)Find(left, "buttonSavePalette")).PerformClick();
+                PaletteClass warm = SharedObjects.palettes.FindByName("Warm");
+                SharedObjects.palettes.Remove(warm);
+                Assert.StartsWith("FFFF0000,FFFF0000,1;FF00FF00,FF00FF00,1;FF0000FF,FF0000FF,0;", warm.Palette2String());
+
                 ((ComboBox)Find(left, "comboBoxEffect")).SelectedItem = "bars";
                 ((TrackBar)Parm(left, "Speed")).Value = 30;
                 ((ComboBox)Parm(left, "Direction")).SelectedItem = "left";

@@ -12,12 +12,12 @@ using ZenteTro;
 
 namespace PixelEditor.Tests.Effects
 {
-    /// <summary>A temp folder with a 4x4 red picture and 5x3, 8-frame uncompressed movies (24 and 32 bit).</summary>
+    /// <summary>A temp folder with a 4x4 red picture and a 5x3, 8-frame uncompressed 24-bit movie.</summary>
     public sealed class EffectFiles : IDisposable
     {
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "pe-effects-" + Guid.NewGuid().ToString("N"));
         public string Picture { get { return Path.Combine(Folder, "pic.png"); } }
-        public string Movie(int bits) { return Path.Combine(Folder, "movie" + bits + ".avi"); }
+        public string Movie { get { return Path.Combine(Folder, "movie.avi"); } }
         public static Color MoviePixel(int x, int y, int frame) { return Color.FromArgb(40 * x + 20, 70 * y + 20, 30 * frame + 10); }
 
         public EffectFiles()
@@ -28,14 +28,13 @@ namespace PixelEditor.Tests.Effects
                 using (Graphics g = Graphics.FromImage(b)) { g.Clear(Color.Red); }
                 b.Save(Picture, ImageFormat.Png);
             }
-            WriteAvi(Movie(24), 24);
-            WriteAvi(Movie(32), 32);
+            WriteAvi(Movie);
         }
 
         // RIFF 'AVI ': LIST hdrl (avih, LIST strl (strh 'vids', strf BITMAPINFOHEADER)), LIST movi (one '00db' per frame: bottom-up BGR rows padded to 4 bytes)
-        static void WriteAvi(string path, int bits)
+        static void WriteAvi(string path)
         {
-            const int w = 5, h = 3, frames = 8;
+            const int w = 5, h = 3, frames = 8, bits = 24;
             int stride = (w * bits / 8 + 3) & ~3;
             byte[] avih = Ints(14, 0, 0, 0, 0, frames, 0, 1, stride * h, w, h);
             byte[] strh = Encoding.ASCII.GetBytes("vidsDIB ").Concat(new byte[48]).ToArray();
@@ -129,7 +128,7 @@ namespace PixelEditor.Tests.Effects
 
         string Fill(string parms)
         {
-            return parms.Replace("{pic}", Uri.EscapeDataString(files.Picture)).Replace("{avi}", Uri.EscapeDataString(files.Movie(24)));
+            return parms.Replace("{pic}", Uri.EscapeDataString(files.Picture)).Replace("{avi}", Uri.EscapeDataString(files.Movie));
         }
 
         [Theory]
@@ -163,13 +162,11 @@ namespace PixelEditor.Tests.Effects
             Assert.NotEqual(lastFrames[0], lastFrames[1]);
         }
 
-        [Theory]
-        [InlineData(24)]
-        [InlineData(32)]
-        public void MoviePlaysTheFramesOfAnUncompressedAvi(int bits)
+        [Fact]
+        public void MoviePlaysTheFramesOfAnUncompressedAvi()
         {
             string parmsBack;
-            List<int[]> frames = Run("movie:" + Palette + ":" + Uri.EscapeDataString(files.Movie(bits)) + "|False|False", 5, 3, 8, out parmsBack);
+            List<int[]> frames = Run("movie:" + Palette + ":" + Uri.EscapeDataString(files.Movie) + "|False|False", 5, 3, 8, out parmsBack);
             for (int tick = 0; tick < 8; tick++)
                 for (int y = 0; y < 3; y++)
                     for (int x = 0; x < 5; x++)

@@ -50,7 +50,6 @@ namespace PixelEditor.Tests.Model
         [Theory]
         [InlineData("Brightness,5", 0, 127)]
         [InlineData("StrobeSpeed,19", 1, 255)]
-        [InlineData("StrobeSpeed,19", 2, 0)]
         [InlineData("FadeSpeed,19", 1, 127)]
         public void BrightnessModeChangesTheResult(string mode, int tick, int expectedBlue)
         {

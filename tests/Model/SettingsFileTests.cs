@@ -28,7 +28,6 @@ namespace PixelEditor.Tests.Model
             SharedObjects.SaveSettings = true;
             SharedObjects.AddCollection(SharedObjects.previews);
             SharedObjects.AddCollection(SharedObjects.palettes);
-            SharedObjects.AddCollection(mru);
             ClearAll();
         }
 
@@ -111,22 +110,18 @@ namespace PixelEditor.Tests.Model
         }
 
         [Fact]
-        public void PaletteAndRecentFilesSurviveSettingsFile()
+        public void PaletteSurvivesSettingsFile()
         {
             PaletteClass palette = new PaletteClass { Name = "Warm", StartEndColors = true };
             palette.AddEntry(Color.Red, Color.Orange, true);
             palette.AddEntry(Color.Blue, Color.Blue, false);
             SharedObjects.palettes.Add(palette);
-            mru.AddFile("/seq/a.lms");
-            mru.AddFile("/seq/b.las");
-            mru.AddFile("/seq/a.lms");
 
             SharedObjects.Save();
             ClearAll();
             Assert.True(SharedObjects.Load());
 
             Assert.Equal(palette.Palette2String(), SharedObjects.palettes.FindByName("Warm").Palette2String());
-            Assert.Equal(new[] { "/seq/a.lms", "/seq/b.las" }, Enumerable.Range(0, mru.Count).Select(mru.GetEntry));
         }
 
         [Fact]

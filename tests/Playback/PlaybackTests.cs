@@ -98,24 +98,11 @@ namespace PixelEditor.Tests.Playback
             return gl;
         }
 
-        // every channel of every prop in the preview: the composite intensity of its sequence prop at the tick, LED-corrected
-        private static Dictionary<string, byte> CompositeBlock(SequenceClass seq, int tick)
+        // the block the lights receive: every circuit of Line (1-12), Arch (13-18) and Flood (20) at these intensities
+        private static Dictionary<string, byte> Block(byte line, byte arch, byte flood)
         {
-            Dictionary<string, byte> block = new Dictionary<string, byte>();
-            foreach ( SequencePropBase seqprop in seq.SeqPropList )
-            {
-                PropClass prop = seqprop.PropOrGroup as PropClass;
-                if ( prop == null ) continue;
-                int chan = 0;
-                foreach ( PropNodeClass node in prop.NodeList )
-                {
-                    foreach ( ChannelStruct ch in node.Channels )
-                    {
-                        block[CommClient.ChannelKey((int)ch.devtype, ch.netnum, ch.unitnum, ch.circuit)] = prop.CorrectLedBrightness(seqprop.GetCompositeIntensity(chan++, tick));
-                    }
-                }
-            }
-            return block;
+            return Enumerable.Range(1, 20).Where(c => c != 19).ToDictionary(c => CommClient.ChannelKey((int)LORDeviceType.LOR, 0, 1, (short)c),
+                                                                            c => c <= 12 ? line : c <= 18 ? arch : flood);
         }
 
         [Fact]
@@ -124,16 +111,19 @@ namespace PixelEditor.Tests.Playback
             SequenceClass seq = LoadAndCalc();
             GLControl gl = ShowGL();
 
-            foreach ( int tick in new[] { 5, 15, 18, 22, 27 } )
+            Dictionary<int, Dictionary<string, byte>> expected = new Dictionary<int, Dictionary<string, byte>>
             {
-                SharedOutput.PaintPreview(seq.SeqPropList, tick, gl.Size, true);
-                Dictionary<string, byte> expected = CompositeBlock(seq, tick);
-                Assert.Equal(19, expected.Count);
-                Assert.Equal(expected.OrderBy(kv => kv.Key), CommClient.LastBlock.OrderBy(kv => kv.Key));
+                { 5, Block(255, 0, 0) },        // Line full on
+                { 15, Block(254, 127, 127) },   // Line half way up and All at 50 %: 127 + 127; Flood's ramp half way
+                { 18, Block(255, 127, 204) },   // Line at 80 % and All add up past full; Flood at 80 %
+                { 22, Block(127, 127, 0) },     // All alone, Flood's ramp ended
+                { 27, Block(0, 0, 0) },
+            };
+            foreach ( KeyValuePair<int, Dictionary<string, byte>> tick in expected )
+            {
+                SharedOutput.PaintPreview(seq.SeqPropList, tick.Key, gl.Size, true);
+                Assert.Equal(tick.Value.OrderBy(kv => kv.Key), CommClient.LastBlock.OrderBy(kv => kv.Key));
             }
-            Assert.Equal(255, CompositeBlock(seq, 5)[CommClient.ChannelKey((int)LORDeviceType.LOR, 0, 1, 1)]);
-            Assert.NotEqual(0, CompositeBlock(seq, 22)[CommClient.ChannelKey((int)LORDeviceType.LOR, 0, 1, 18)]);
-            Assert.NotEqual(0, CompositeBlock(seq, 15)[CommClient.ChannelKey((int)LORDeviceType.LOR, 0, 1, 20)]);
         }
 
         private static object Call(object obj, string name, params object[] args)

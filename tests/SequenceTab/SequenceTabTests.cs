@@ -106,24 +106,48 @@ namespace PixelEditor.Tests.SequenceTab
             typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { e });
         }
 
-        // a key as Form1.ProcessCmdKey hands it on; message boxes it opens are answered and kept
-        private void Key(Keys keys)
+        private T Field<T>(string name)
+        {
+            return (T)typeof(PE_SequenceTab_Control).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tab);
+        }
+
+        // what the user does; message boxes it opens are answered and kept, an input box gets the answer
+        private void Do(Action action, string answer = null)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
                 {
-                    FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    messages.Add(box.Text + ": " + (text == null ? string.Empty : text.GetValue(box)));
-                    box.Close();
+                    if (box.GetType().Name == "MessageBoxForm")
+                    {
+                        FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        messages.Add(box.Text + ": " + (text == null ? string.Empty : text.GetValue(box)));
+                        box.Close();
+                    }
+                    else if (answer != null && box.Controls.OfType<TextBox>().Any())
+                    {
+                        box.Controls.OfType<TextBox>().Single().Text = answer;
+                        ((Button)box.AcceptButton).PerformClick();
+                    }
                 }
             };
             timer.Start();
-            Assert.True(tab.ProcessKey(keys));
+            action();
             timer.Stop();
             timer.Dispose();
             Pump();
+        }
+
+        // a key as Form1.ProcessCmdKey hands it on
+        private void Key(Keys keys)
+        {
+            Do(() => Assert.True(tab.ProcessKey(keys)));
+        }
+
+        private string[] Rows()
+        {
+            return Find<ListBox>("ListBoxProps").Items.Cast<object>().Select(o => o.ToString()).ToArray();
         }
 
         private static string Describe(IEnumerable<SeqEvent> events)
@@ -183,6 +207,40 @@ namespace PixelEditor.Tests.SequenceTab
             Assert.Equal(2, messages.Count);
             Assert.Equal(string.Empty, Describe(Row(0).Events));
             Assert.False(tab.UnsavedChanges);
+        }
+
+        [Fact]
+        public void PropViewShowsItsPropsUntilItIsDeleted()
+        {
+            string lineId = preview.props.FindByName("Line").id;
+            preview.propViews.SetView("LineOnly", new List<string> { lineId });
+            ToolStripComboBox views = Field<ToolStripComboBox>("toolStripComboBoxPropView");
+            MethodInfo openViews = typeof(ToolStripComboBox).GetMethod("OnDropDown", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            // the View box lists the preview's views when opened; a view shows its props only
+            openViews.Invoke(views, new object[] { EventArgs.Empty });
+            views.SelectedItem = "LineOnly";
+            Assert.Equal(new[] { "Line" }, Rows());
+
+            // Add View: the props shown under a new name, which is shown
+            Do(Field<ToolStripMenuItem>("addViewToolStripMenuItem").PerformClick, "Copy");
+            Assert.Equal("Copy", views.SelectedItem);
+            Assert.Equal(new[] { "Line" }, Rows());
+            Assert.Equal(new[] { lineId }, preview.props.ObjecList().Select(p => p.id).Where(id => preview.propViews.HasPropId("Copy", id)));
+
+            // Delete View: the Default view with every prop; the deleted view is no longer listed nor saved
+            Do(Field<ToolStripMenuItem>("deleteViewToolStripMenuItem").PerformClick);
+            Assert.Equal("Default", views.SelectedItem);
+            Assert.Equal(new[] { "Line", "Arch" }, Rows());
+            openViews.Invoke(views, new object[] { EventArgs.Empty });
+            Assert.Equal(new[] { "Default", "LineOnly" }, views.Items.Cast<string>());
+            Key(Keys.S | Keys.Control);
+            string saved = File.ReadAllText(Path.ChangeExtension(lms, SequenceClass.PEFileExt));
+            Assert.Contains("\"LineOnly\"", saved);
+            Assert.DoesNotContain("\"Copy\"", saved);
+
+            Do(Field<ToolStripMenuItem>("deleteViewToolStripMenuItem").PerformClick);
+            Assert.Equal(new[] { "Error: Cannot delete the default prop view" }, messages);
         }
     }
 }
