@@ -24,7 +24,7 @@ namespace PixelEditor.Tests.App
         private Form1 form;
         private readonly List<string> messages = new List<string>();
 
-        /// <summary>Starts the program with its data (settings file and registry) in dataFolder.</summary>
+        /// <summary>Starts the program with its data (the settings file) in dataFolder; the registry is in the home folder, as Mono keeps it.</summary>
         public static ProgramRun Start(string dataFolder)
         {
             Environment.SetEnvironmentVariable("PIXELEDITOR_DATA", dataFolder);

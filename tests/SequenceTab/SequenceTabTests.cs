@@ -159,7 +159,7 @@ namespace PixelEditor.Tests.SequenceTab
         [Fact]
         public void EffectAddedWithKeyCopiedPastedUndoneAndSaved()
         {
-            Assert.Equal(new[] { "Line", "Arch" }, Find<ListBox>("ListBoxProps").Items.Cast<object>().Select(o => o.ToString()));
+            Assert.Equal(new[] { "Line", "Arch" }, Rows());
             tab.SetCurrentEffect(null, WhiteEffect, 0);
 
             // the cell 1 s - 2 s of Line, widened by a cell to the right, set to 100 %
