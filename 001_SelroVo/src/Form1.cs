@@ -176,13 +176,14 @@ namespace SelroVo
                 return;
             }
 
+            PE_SequenceTab_Control seqTabCtl = CurrentSeqTabCtl;
             if (effectDialog.Visible)
             {
                 effectDialog.DoTick(-1);
             }
-            else if (CurrentSeqTabCtl != null)
+            else if (seqTabCtl != null && !seqTabCtl.IsDisposed)
             {
-                CurrentSeqTabCtl.DoTick(PlaybackLocation);
+                seqTabCtl.DoTick(PlaybackLocation);
             }
 
             Interlocked.Exchange(ref m_usingTimer, 0);
@@ -279,7 +280,10 @@ namespace SelroVo
                 else
                 {
                     MessageBox.Show("An error occurred while loading the sequence", "Error");
+                }
 
+                if (!seq.IsLoaded)
+                {
                     CurrentSeqTabCtl = null;
                     tabControlSeq.TabPages.Remove(tab);
                     newSeqTab.Dispose();
@@ -418,7 +422,7 @@ namespace SelroVo
                 }
                 else if (result == DialogResult.Yes)
                 {
-                    tabCtl.SaveFile();
+                    cancel = tabCtl.SaveFile();
                 }
             }
 
@@ -493,29 +497,45 @@ namespace SelroVo
 
             try
             {
-                ManagementObject mo = new ManagementObjectSearcher("select Name from Win32_Processor").Get().Cast<ManagementObject>().First();
-                CPU = FixWMIString(mo["Name"] as string);
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("select Name from Win32_Processor"))
+                using (ManagementObjectCollection results = searcher.Get())
+                {
+                    ManagementObject mo = results.Cast<ManagementObject>().First();
+                    CPU = FixWMIString(mo["Name"] as string);
+                }
             }
             catch (Exception) { }
 
             try
             {
-                ManagementObject mo = new ManagementObjectSearcher("select Caption from Win32_OperatingSystem").Get().Cast<ManagementObject>().First();
-                OS = (mo["Caption"] as string).Trim();
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("select Caption from Win32_OperatingSystem"))
+                using (ManagementObjectCollection results = searcher.Get())
+                {
+                    ManagementObject mo = results.Cast<ManagementObject>().First();
+                    OS = (mo["Caption"] as string).Trim();
+                }
             }
             catch (Exception) { }
 
             try
             {
-                ManagementObject mo = new ManagementObjectSearcher("select OSArchitecture from Win32_OperatingSystem").Get().Cast<ManagementObject>().First();
-                ARCH = mo["OSArchitecture"] as string;
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("select OSArchitecture from Win32_OperatingSystem"))
+                using (ManagementObjectCollection results = searcher.Get())
+                {
+                    ManagementObject mo = results.Cast<ManagementObject>().First();
+                    ARCH = mo["OSArchitecture"] as string;
+                }
             }
             catch (Exception) { }
 
             try
             {
-                ManagementObject mo = new ManagementObjectSearcher("select Description from Win32_VideoController").Get().Cast<ManagementObject>().First();
-                GPU = FixWMIString(mo["Description"] as string);
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("select Description from Win32_VideoController"))
+                using (ManagementObjectCollection results = searcher.Get())
+                {
+                    ManagementObject mo = results.Cast<ManagementObject>().First();
+                    GPU = FixWMIString(mo["Description"] as string);
+                }
             }
             catch (Exception) { }
 
@@ -937,7 +957,10 @@ namespace SelroVo
             {
                 components.Dispose();
             }
-            dispatchTimer.Dispose();
+            if (dispatchTimer != null)
+            {
+                dispatchTimer.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -55,7 +55,12 @@ namespace SelroVo
         {
             using (RegistryKey key = PE_Registry.WindowLocationKeyForReading)
             {
-                string location = key == null ? null : key.GetValue(form.SaveLocationID) as string;
+                // where it closed in this run, else where it was when the locations were last saved
+                string location;
+                if (!locations.TryGetValue(form.SaveLocationID, out location))
+                {
+                    location = key == null ? null : key.GetValue(form.SaveLocationID) as string;
+                }
                 if (string.IsNullOrEmpty(location))
                 {
                     return;

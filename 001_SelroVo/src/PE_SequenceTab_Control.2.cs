@@ -525,7 +525,7 @@ public partial class PE_SequenceTab_Control : UserControl
                 for (int i = 1; i < trackRecords.Count(); ++i)
                 {
                     XElement trackRecord = trackRecords.ElementAt(i);
-                    double endTime = Convert.ToDouble(trackRecord.Element("td").Value);
+                    double endTime = Convert.ToDouble(trackRecord.Element("td").Value, System.Globalization.CultureInfo.InvariantCulture);
                     string newEffect = trackRecord.Elements("td").ElementAt(col).Value.Trim();
 
                     if (String.IsNullOrEmpty(newEffect))

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -146,9 +147,13 @@ namespace PixelEditor.Tests.Migration
             return mixer.Parms2String();
         }
 
-        [Fact]
-        public void XLights3FileImportsIntoTheMappedProps()
+        [Theory]
+        [InlineData("en-US")]
+        [InlineData("de-DE")]  // the file's times have a decimal point here too
+        public void XLights3FileImportsIntoTheMappedProps(string culture)
         {
+            CultureInfo oldCulture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
             string bars = XlightsEffect("Bars", "E1_SLIDER_Speed=10,E1_CHOICE_Bars_Direction=Left,E1_SLIDER_Bars_BarCount=3,E1_CHECKBOX_Bars_Highlight=0,E1_CHECKBOX_Bars_3D=0,");
             string wash = XlightsEffect("Color Wash", "E1_SLIDER_Speed=10,E1_CHECKBOX_ColorWash_HFade=1,E1_CHECKBOX_ColorWash_VFade=0,");
             string off = XlightsEffect("None", "");
@@ -159,13 +164,20 @@ namespace PixelEditor.Tests.Migration
                 row(new[] { "1.500", "", wash, "", "" }) + row(new[] { "3.000", "Off", "", off, "" }) + "</xsequence>");
 
             string[] models = null;
-            Run<FormXlightsImport>(tab.ImportXlightsFile, dlg =>
+            try
             {
-                dlg.GetType().GetMethod("LoadXlightsFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { xml });
-                DataGridView grid = Field<DataGridView>(dlg, "dataGridViewMapping");
-                models = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + "=" + r.Cells[1].Value).ToArray();
-                grid.Rows[1].Cells[1].Value = "Arch";
-            });
+                Run<FormXlightsImport>(tab.ImportXlightsFile, dlg =>
+                {
+                    dlg.GetType().GetMethod("LoadXlightsFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { xml });
+                    DataGridView grid = Field<DataGridView>(dlg, "dataGridViewMapping");
+                    models = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + "=" + r.Cells[1].Value).ToArray();
+                    grid.Rows[1].Cells[1].Value = "Arch";
+                });
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = oldCulture;
+            }
 
             Assert.Equal(new[] { "Line=Line", "MegaArch=", "Tree=" }, models);
             Assert.Equal(new[] { "xLights Import: Import completed successfully." }, messages);
