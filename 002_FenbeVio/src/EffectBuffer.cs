@@ -27,7 +27,7 @@ namespace FenbeVio
 
         public void SetHue(int x, int y, double newHue)
         {
-            double rgb = newHue * 6;
+            double rgb = (newHue - Math.Floor(newHue)) * 6;   // hue wraps around: 0..1
             int section= (int)rgb;
             double fraction = rgb - section;
             byte fractionByte = (byte)(fraction * 256);

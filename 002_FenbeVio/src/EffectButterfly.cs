@@ -190,6 +190,7 @@ namespace FenbeVio
             e_Chunks = 1;
             e_Skip = 2;
             e_Direction = ButterflyDirection.normal;
+            e_Hue_Shift = 0;
             e_Speed = 25;
         }
 

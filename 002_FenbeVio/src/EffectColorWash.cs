@@ -118,10 +118,10 @@ namespace FenbeVio
                             hsv.value *= 1 - (1.0 * x / (double)numColumns);      // left to right dimming
                             break;
                         case ColorWashHorizontal.center_on:
-                            hsv.value *= 1 - Math.Abs(w - x) / w;      // center fade out
+                            hsv.value *= 1 - (w == 0 ? 0 : Math.Abs(w - x) / w);      // center fade out
                             break;
                         case ColorWashHorizontal.center_off:
-                            hsv.value *= Math.Abs(w - x) / w;      // center fade in
+                            hsv.value *= (w == 0 ? 0 : Math.Abs(w - x) / w);      // center fade in
                             break;
                         case ColorWashHorizontal.right_to_left:
                             hsv.value *= (double)x / (double)numColumns;      // right to left dimming
@@ -134,10 +134,10 @@ namespace FenbeVio
                             hsv.value *= (double)y / (double)numRows;      // top to bottom dimming
                             break;
                         case ColorWashVertical.center_on:
-                            hsv.value *= 1 - Math.Abs(h - y) / h;      // center fade out
+                            hsv.value *= 1 - (h == 0 ? 0 : Math.Abs(h - y) / h);      // center fade out
                             break;
                         case ColorWashVertical.center_off:
-                            hsv.value *= Math.Abs(h - y) / h;      // center fade in
+                            hsv.value *= (h == 0 ? 0 : Math.Abs(h - y) / h);      // center fade in
                             break;
                         case ColorWashVertical.bottom_to_top:
                             hsv.value *= ( 1.0 - (1.0 * y / (double)numRows) );      // lower adjusted up fading

@@ -119,7 +119,7 @@ namespace FenbeVio
                     break;
             }
 
-            if (firstTime || (explosionRate > 1 && random.Next(100) < explosionRate))
+            if (firstTime || (explosionRate > 0 && random.Next(100) < explosionRate))
             {
                 int x = width >= 4 ? random.Next(width / 2) + width / 4 : width / 2;
                 int y = height >= 4 ? random.Next(height / 2) + height / 4 : height / 2;

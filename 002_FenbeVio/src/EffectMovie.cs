@@ -81,6 +81,7 @@ namespace FenbeVio
                     }
                     else
                     {
+                        LastFileName = string.Empty;
                         reader.Close();
                         reader = null;
                     }

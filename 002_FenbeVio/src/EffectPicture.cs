@@ -99,7 +99,8 @@ namespace FenbeVio {
                         e_Speed = Convert.ToInt32(tmpS) * 5 / 2;
                     }
                     e_Scale_Image = false;
-                    switch (dicParms["CHOICE_Pictures_Direction"]) {
+                    dicParms.TryGetValue("CHOICE_Pictures_Direction", out tmpS);
+                    switch (tmpS) {
                         case "left": e_Movement = RectangleMovement.left; break;
                         case "right": e_Movement = RectangleMovement.right; break;
                         case "up": e_Movement = RectangleMovement.up; break;
@@ -164,8 +165,10 @@ namespace FenbeVio {
 
             try {
                 bool fileChanged = e_Picture_File != LastFileName;
-                if (fileChanged || IsFileSequence || image == null) {
+                bool imageLoaded = fileChanged || IsFileSequence || image == null;
+                if (imageLoaded) {
                     string actualFile = e_Picture_File;
+                    IsFileSequence = false;
                     int extLen = e_Picture_File.LastIndexOf(".");
                     if (extLen > 0) {
                         string ext = e_Picture_File.Substring(extLen);
@@ -213,7 +216,7 @@ namespace FenbeVio {
                 }
 
                 int newFrame;
-                if (e_Scale_Image != LastScaleImage || (FrameCount > 1 && FrameTicks >= FrameDelay[CurrentFrame]) || bitmap == null) {
+                if (e_Scale_Image != LastScaleImage || (FrameCount > 1 && FrameTicks >= FrameDelay[CurrentFrame]) || bitmap == null || imageLoaded) {
                     if (FrameCount > 1) {
                         newFrame = CurrentFrame + 1;
                         if (newFrame >= FrameCount) {

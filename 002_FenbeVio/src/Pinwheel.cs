@@ -120,6 +120,7 @@ namespace FenbeVio
             e_Arm_Width = 1;
             e_Arm_Length = 100;
             e_Arm_Bend = 0;
+            e_Color_Mode = PinwheelColorMode.color_per_arm;
             e_CCW = false;
             e_Speed = 12;
             e_Left_Right = 0;

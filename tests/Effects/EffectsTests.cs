@@ -12,23 +12,31 @@ using ZenteTro;
 
 namespace PixelEditor.Tests.Effects
 {
-    /// <summary>A temp folder with a 4x4 red picture and a 5x3, 8-frame uncompressed 24-bit movie.</summary>
+    /// <summary>A temp folder with a 4x4 red picture, a numbered sequence of two (green, blue) and a 5x3, 8-frame uncompressed 24-bit movie.</summary>
     public sealed class EffectFiles : IDisposable
     {
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "pe-effects-" + Guid.NewGuid().ToString("N"));
         public string Picture { get { return Path.Combine(Folder, "pic.png"); } }
         public string Movie { get { return Path.Combine(Folder, "movie.avi"); } }
+        public string PictureSequence { get { return Path.Combine(Folder, "pic-1.png"); } }
         public static Color MoviePixel(int x, int y, int frame) { return Color.FromArgb(40 * x + 20, 70 * y + 20, 30 * frame + 10); }
 
         public EffectFiles()
         {
             Directory.CreateDirectory(Folder);
+            WritePicture(Picture, Color.Red);
+            WritePicture(PictureSequence, Color.Lime);
+            WritePicture(Path.Combine(Folder, "pic-2.png"), Color.Blue);
+            WriteAvi(Movie);
+        }
+
+        public static void WritePicture(string path, Color color)
+        {
             using (Bitmap b = new Bitmap(4, 4))
             {
-                using (Graphics g = Graphics.FromImage(b)) { g.Clear(Color.Red); }
-                b.Save(Picture, ImageFormat.Png);
+                using (Graphics g = Graphics.FromImage(b)) { g.Clear(color); }
+                b.Save(path, ImageFormat.Png);
             }
-            WriteAvi(Movie);
         }
 
         // RIFF 'AVI ': LIST hdrl (avih, LIST strl (strh 'vids', strf BITMAPINFOHEADER)), LIST movi (one '00db' per frame: bottom-up BGR rows padded to 4 bytes)
@@ -171,6 +179,42 @@ namespace PixelEditor.Tests.Effects
                 for (int y = 0; y < 3; y++)
                     for (int x = 0; x < 5; x++)
                         Assert.Equal(EffectFiles.MoviePixel(x, y, tick).ToArgb() & 0xFFFFFF, frames[tick][y * 5 + x] & 0xFFFFFF);
+        }
+
+        [Fact]
+        public void ButterflyRainbowGoesRoundAWholeTurnOfHue()
+        {
+            string parmsBack;
+            int[] noShift = Run("butterfly:" + Palette + ":blocks|1|2|normal|0|25|rainbow", 24, 16, 8, out parmsBack).Last();
+            int[] wholeTurn = Run("butterfly:" + Palette + ":blocks|1|2|normal|100|25|rainbow", 24, 16, 8, out parmsBack).Last();
+            for (int i = 0; i < noShift.Length; i++)
+                for (int shift = 0; shift < 24; shift += 8)
+                    Assert.InRange((wholeTurn[i] >> shift & 255) - (noShift[i] >> shift & 255), -1, 1);
+        }
+
+        [Fact]
+        public void PictureShowsTheFileChosenNextAndStepsThroughANumberedSequence()
+        {
+            string still = Path.Combine(files.Folder, "still.png");
+            EffectFiles.WritePicture(still, Color.Red);
+            EffectBufferClass buffer = new EffectBufferClass(4, 4);
+            using (rgbEffectsClass fx = new rgbEffectsClass(buffer))
+            {
+                // the colour of the next frame, after choosing the file (as the effect generator does) when one is given
+                Func<string, Color> show = file =>
+                {
+                    if (file != null) fx.String2Parms("picture:" + Palette + ":" + Uri.EscapeDataString(file) + "|True|none|0|10|0|12", 0, 100);
+                    fx.Render(0);
+                    return Color.FromArgb(BitConverter.ToInt32(buffer.GetBytes(false), 0) | unchecked((int)0xFF000000));
+                };
+                Assert.Equal(Color.Red.ToArgb(), show(files.Picture).ToArgb());
+                Assert.Equal(Color.Lime.ToArgb(), show(files.PictureSequence).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), show(null).ToArgb());
+                Assert.Equal(Color.Lime.ToArgb(), show(null).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), show(still).ToArgb());
+                EffectFiles.WritePicture(still, Color.Blue);
+                Assert.Equal(Color.Red.ToArgb(), show(null).ToArgb());  // a single picture is read once
+            }
         }
 
         [Fact]
