@@ -29,10 +29,12 @@ namespace ZenteTro
                 while ( true )
                 {
                     List<SeqEventCollectionBase> tracks;
+                    bool cancelled;
                     lock ( m_Running )
                     {
                         tracks = seq.TracksNeedingRecalc();
-                        if ( tracks.Count == 0 || seq.CancellationToken.IsCancellationRequested ) m_Running.Remove(seq);
+                        cancelled = seq.CancellationToken.IsCancellationRequested;
+                        if ( tracks.Count == 0 || cancelled ) m_Running.Remove(seq);
                     }
                     if ( tracks.Count == 0 )
                     {
@@ -43,7 +45,7 @@ namespace ZenteTro
                         seq.IntensityDataState = IntensityDataStateEnum.Complete;
                         return;
                     }
-                    if ( seq.CancellationToken.IsCancellationRequested ) return;
+                    if ( cancelled ) return;
 
                     foreach ( SeqEventCollectionBase track in tracks )
                     {

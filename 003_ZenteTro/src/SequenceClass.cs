@@ -126,7 +126,7 @@ namespace ZenteTro
             set
             {
                 if ( m_WaveformHeight == value ) return;
-                UnsavedChanges = ( m_WaveformHeight >= 0 );
+                if ( m_WaveformHeight >= 0 ) UnsavedChanges = true;
                 m_WaveformHeight = value;
             }
         }
@@ -1025,6 +1025,9 @@ namespace ZenteTro
 
         public void Dispose()
         {
+            if ( m_preview != null )
+                m_preview.PropsChanged -= PreviewPropsChanged;
+
             foreach ( SequencePropBase prop in SeqPropList )
             {
                 prop.Dispose();

@@ -116,6 +116,7 @@ namespace ZenteTro
             {
                 collection.ClearCollection();
             }
+            SaveSettings = true;
             Save();
             return backupFilename;
         }

@@ -118,6 +118,11 @@ namespace PixelEditor.Tests.Sequence
             preview.Init();
             Assert.IsType<SequencePropPE>(seq.SeqPropList.First(p => p.PropName == "Flood"));
             Assert.True(seq.UnsavedChanges);
+
+            // a closed sequence no longer follows the preview
+            seq.Dispose();
+            preview.Init();
+            Assert.Empty(seq.SeqPropList);
         }
 
         [Fact]
