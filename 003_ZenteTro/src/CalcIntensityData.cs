@@ -10,15 +10,15 @@ namespace ZenteTro
         private static readonly HashSet<SequenceClass> m_Running = new HashSet<SequenceClass>();
 
         /// <summary>Starts the calculation; if one is running for the sequence, it also takes up the tracks changed since it started</summary>
-        /// <remarks>IntensityDataState is set outside the lock: its handlers may wait for the UI thread.</remarks>
+        /// <remarks>IntensityDataState is set inside the lock, so that a task that is ending cannot set Complete after a new start.</remarks>
         public static void BackgroundCalc(SequenceClass seq)
         {
             bool start;
             lock ( m_Running )
             {
                 start = m_Running.Add(seq);
+                seq.IntensityDataState = IntensityDataStateEnum.Calculating;
             }
-            seq.IntensityDataState = IntensityDataStateEnum.Calculating;
             if ( start ) Task.Run(() => Calc(seq));
         }
 
@@ -41,8 +41,8 @@ namespace ZenteTro
                         lock ( m_Running )
                         {
                             if ( m_Running.Contains(seq) ) return;
+                            seq.IntensityDataState = IntensityDataStateEnum.Complete;
                         }
-                        seq.IntensityDataState = IntensityDataStateEnum.Complete;
                         return;
                     }
                     if ( cancelled ) return;
