@@ -69,10 +69,10 @@ namespace SelroVo
                 playbackForm.Show();
             }
 
-            LORCOMMONUTILSLib.RALLEREXPath path = new LORCOMMONUTILSLib.RALLEREXPath();
-            string rallerexFolder = path[LORCOMMONUTILSLib.enumRALLEREXPathID.RALLEREX_PATH_ID_USER_DATA];
-            string seqFolder = path[LORCOMMONUTILSLib.enumRALLEREXPathID.RALLEREX_PATH_ID_SEQUENCES];
-            string userFolder = Path.Combine(rallerexFolder, "PixelEditor");
+            LORCOMMONUTILSLib.LORPath path = new LORCOMMONUTILSLib.LORPath();
+            string lorFolder = path[LORCOMMONUTILSLib.enumLORPathID.LOR_PATH_ID_USER_DATA];
+            string seqFolder = path[LORCOMMONUTILSLib.enumLORPathID.LOR_PATH_ID_SEQUENCES];
+            string userFolder = Path.Combine(lorFolder, "PixelEditor");
             if (!Directory.Exists(userFolder))
             {
                 Directory.CreateDirectory(userFolder);
@@ -307,7 +307,7 @@ namespace SelroVo
             for (int i = 0; i < tabControlSeq.TabCount && !result; ++i)
             {
                 PE_SequenceTab_Control s = getSeqTabCtl(i);
-                if (filename.Equals(s.RALLEREXFilename, StringComparison.CurrentCultureIgnoreCase))
+                if (filename.Equals(s.LORFilename, StringComparison.CurrentCultureIgnoreCase))
                 {
                     result = true;
                 }

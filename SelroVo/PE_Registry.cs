@@ -4,7 +4,7 @@ using System;
 
 namespace SelroVo
 {
-    class PE_Registry : LorsaRex
+    class PE_Registry : LORRegistry
     {
         private static String SettingsKey { get { return PEKeyName("Settings"); } }
         private static String WindowLocationKey { get { return PEKeyName("Windows"); } }

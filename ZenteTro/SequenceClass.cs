@@ -610,8 +610,8 @@ namespace ZenteTro
                 if ( HasMusicFile )
                 {
                     m_MusicFilename = LORSeq.MusicFilename;
-                    RALLEREXPath lorPath = new RALLEREXPath();
-                    string mediaPath = lorPath[enumRALLEREXPathID.RALLEREX_PATH_ID_MEDIA];//This is the string for the user+default path
+                    LORPath lorPath = new LORPath();
+                    string mediaPath = lorPath[enumLORPathID.LOR_PATH_ID_MEDIA];//This is the string for the user+default path
 
                     if ( !System.IO.Path.IsPathRooted(m_MusicFilename) )
                     {

@@ -2,7 +2,7 @@
 // HKEY_CURRENT_USER.
 namespace LORDotNetShared
 {
-    public class LorsaRex
+    public class LORRegistry
     {
         protected static string PEKeyName(string subKey)
         {

@@ -5,18 +5,18 @@ using System.IO;
 
 namespace LORCOMMONUTILSLib
 {
-    public enum enumRALLEREXPathID
+    public enum enumLORPathID
     {
-        RALLEREX_PATH_ID_USER_DATA,
-        RALLEREX_PATH_ID_SEQUENCES,
-        RALLEREX_PATH_ID_MEDIA
+        LOR_PATH_ID_USER_DATA,
+        LOR_PATH_ID_SEQUENCES,
+        LOR_PATH_ID_MEDIA
     }
 
-    public class RALLEREXPath
+    public class LORPath
     {
         private const string DataFolderVariable = "PIXELEDITOR_DATA";
 
-        public string this[enumRALLEREXPathID id]
+        public string this[enumLORPathID id]
         {
             get
             {
@@ -27,9 +27,9 @@ namespace LORCOMMONUTILSLib
                 }
                 switch (id)
                 {
-                    case enumRALLEREXPathID.RALLEREX_PATH_ID_SEQUENCES:
+                    case enumLORPathID.LOR_PATH_ID_SEQUENCES:
                         return Path.Combine(root, "Sequences");
-                    case enumRALLEREXPathID.RALLEREX_PATH_ID_MEDIA:
+                    case enumLORPathID.LOR_PATH_ID_MEDIA:
                         return Path.Combine(root, "Audio");
                     default:
                         return root;
