@@ -344,11 +344,9 @@ namespace ZenteTro
             if ( !TimingGrid(timelineIdx).DragTiming(markIdx, markNewCSec, TotalCentiseconds) ) return false;
             UnsavedSEChanges = true;
 
-            UndoRedoManager.UndoTransaction trans = null;
-            using ( trans = StartTransaction("") )
+            using ( StartTransaction("") )
             {
-                UndoRedoOperation<TimingGridStruct> uro = null;
-                if ( uro == null ) uro = new UndoRedoOperation<TimingGridStruct>(evt => { MoveTimingMarkWithUndo(evt.timelineIdx, evt.markIdx, evt.markCSec); });
+                UndoRedoOperation<TimingGridStruct> uro = new UndoRedoOperation<TimingGridStruct>(evt => { MoveTimingMarkWithUndo(evt.timelineIdx, evt.markIdx, evt.markCSec); });
                 Push(uro, new TimingGridStruct(timelineIdx, markIdx, markOldCSec), "TimingMarkMove");
 
                 if ( DragEventsWithTimings )
@@ -378,8 +376,7 @@ namespace ZenteTro
             int markStartCSec = StartCentisecond(timelineIdx, markIdx);
             if ( Math.Abs(markNewCSec - markStartCSec) < 10 ) return false;//This means we're within one tick of another mark
 
-            UndoRedoOperation<TimingGridStruct> uro = null;
-            if ( uro == null ) uro = new UndoRedoOperation<TimingGridStruct>(evt => { DeleteTimingMark(evt.timelineIdx, evt.markCSec); });
+            UndoRedoOperation<TimingGridStruct> uro = new UndoRedoOperation<TimingGridStruct>(evt => { DeleteTimingMark(evt.timelineIdx, evt.markCSec); });
 
             Push(uro, new TimingGridStruct(timelineIdx, 0, markNewCSec), "AddTimingMark");
 
@@ -395,8 +392,7 @@ namespace ZenteTro
             int idx = TimingGrid(timelineIdx).FindClosestTimingIndex(csec, TotalCentiseconds);
             if ( idx >= 0 )
             {
-                UndoRedoOperation<TimingGridStruct> uro = null;
-                if ( uro == null ) uro = new UndoRedoOperation<TimingGridStruct>(evt => { AddTimingMark(evt.timelineIdx, evt.markCSec); });
+                UndoRedoOperation<TimingGridStruct> uro = new UndoRedoOperation<TimingGridStruct>(evt => { AddTimingMark(evt.timelineIdx, evt.markCSec); });
 
                 Push(uro, new TimingGridStruct(timelineIdx, 0, StartCentisecond(timelineIdx, idx)), "DeleteTimingMark");
                 TimingGrid(timelineIdx).DeleteTimingAtIndex(idx, TotalCentiseconds);
@@ -454,10 +450,9 @@ namespace ZenteTro
                     }
                 }
 
-                SequencePropBase seqProp;
                 foreach ( SequencePropBase s in SeqPropList )
                 {
-                    lock ( seqProp = s )
+                    lock ( s )
                     {
                         s.ParentGroups.Clear();
 
@@ -469,8 +464,7 @@ namespace ZenteTro
                                 SequencePropBase seqgroup = FindSeqpropByPropId(pg.id);
                                 if ( seqgroup != null )
                                 {
-                                    int ofs = pg.ChannelOffset( seqpropProp );
-                                    s.ParentGroups.Add( new SequencePropOffset( seqgroup , ofs ));
+                                    s.ParentGroups.Add( new SequencePropOffset( seqgroup , pg.ChannelOffset( seqpropProp ) ));
                                 }
                             }
                         }
@@ -540,7 +534,7 @@ namespace ZenteTro
 
         public static string Channel2String(int devtype, int netnum, int unitnum, int circuit)
         {
-            return ((int)devtype).ToString() + netnum.ToString("000") + unitnum.ToString("000") + circuit.ToString("000");
+            return devtype.ToString() + netnum.ToString("000") + unitnum.ToString("000") + circuit.ToString("000");
         }
         public static string Channel2String(ChannelStruct ch)
         {
@@ -598,8 +592,7 @@ namespace ZenteTro
             try
             {
                 warnings += LORSeq.Load(LORFilename);
-                DateTime LoadTime = DateTime.UtcNow;
-                TimeSpan TimeToLoad = LoadTime - StartTime;
+                TimeSpan TimeToLoad = DateTime.UtcNow - StartTime;
 
                 Log.Write("File {0} took {1} miliseconds to load", System.IO.Path.GetFileName(LORFilename), TimeToLoad.TotalMilliseconds);
 
@@ -989,8 +982,7 @@ namespace ZenteTro
             {
                 for ( int trackIdx = 0; trackIdx < seqprop.EventTrackCount; ++trackIdx )
                 {
-                    SeqEventCollectionPE evtTrackPE = seqprop.GetEventTrackPE(trackIdx);
-                    effectNames.AddRange(evtTrackPE.GetAllEffects());
+                    effectNames.AddRange(seqprop.GetEventTrackPE(trackIdx).GetAllEffects());
                 }
             }
 
