@@ -374,7 +374,7 @@ namespace ZenteTro
         {
             int markIdx = TimingGrid(timelineIdx).FindClosestTimingIndex(markNewCSec, TotalCentiseconds);
             int markStartCSec = StartCentisecond(timelineIdx, markIdx);
-            if ( Math.Abs(markNewCSec - markStartCSec) < 10 ) return false;//This means we're within one tick of another mark
+            if ( Math.Abs(markNewCSec - markStartCSec) < EffectBaseClass.TimerCSec ) return false;//This means we're within one tick of another mark
 
             UndoRedoOperation<TimingGridStruct> uro = new UndoRedoOperation<TimingGridStruct>(evt => { DeleteTimingMark(evt.timelineIdx, evt.markCSec); });
 

@@ -191,20 +191,20 @@ namespace ZenteTro
             PropClass prop = pos.prop;
             if ( prop.StringType != PropStringType.Traditional )
             {
-                row[pos.channel + prop.offsetR] = (byte)( c.R * intensity / 100 );
-                row[pos.channel + prop.offsetG] = (byte)( c.G * intensity / 100 );
-                row[pos.channel + prop.offsetB] = (byte)( c.B * intensity / 100 );
+                row[pos.channel + prop.offsetR] = (byte)( c.R * intensity / SequenceClass.MaxIntensity );
+                row[pos.channel + prop.offsetG] = (byte)( c.G * intensity / SequenceClass.MaxIntensity );
+                row[pos.channel + prop.offsetB] = (byte)( c.B * intensity / SequenceClass.MaxIntensity );
             }
             else if ( prop.TraditionalType == PropTraditionalType.Node )
             {
                 for ( int i = 0; i < pos.node.ChannelCount && i < prop.TraditionalColorList.Count; ++i )
                 {
-                    row[pos.channel + i] = (byte)( ColorUtils.ApplyEffectColorToTradLight(c, prop.TraditionalColorList[i]) * 255 * intensity / 100 );
+                    row[pos.channel + i] = (byte)( ColorUtils.ApplyEffectColorToTradLight(c, prop.TraditionalColorList[i]) * 255 * intensity / SequenceClass.MaxIntensity );
                 }
             }
             else
             {
-                row[pos.channel] = (byte)( c.GetBrightness() * 255 * intensity / 100 );
+                row[pos.channel] = (byte)( c.GetBrightness() * 255 * intensity / SequenceClass.MaxIntensity );
             }
         }
         #endregion
