@@ -32,10 +32,10 @@ namespace ZenteTro
         public int PreviewResFactor { get; set; }
         public int PreviewResMultiplier { get { return this.PreviewResFactor * 25; } }
 
-        public event EventHandler OnUpdate;
+        public event EventHandler Updated;
         protected virtual void OnGroupUpdate(EventArgs e)
         {
-            var tmp = OnUpdate;
+            var tmp = Updated;
             if (tmp != null)
             {
                 tmp(this, e);

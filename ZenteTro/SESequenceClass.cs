@@ -55,7 +55,7 @@ namespace ZenteTro
 
             public List<Effect> Effects { get { return m_Element.Elements("effect").Select(e => new Effect(e)).ToList(); } }
 
-            public int GetEffectEventCount { get { return m_Element.Elements("effect").Count(); } }
+            public int EffectCount { get { return m_Element.Elements("effect").Count(); } }
 
             /// <summary>Removes every effect of the channel from the sequence</summary>
             public void RemoveEffects()

@@ -573,7 +573,7 @@ namespace ZenteTro
                     if ( LORSeqChan != null )
                     {
                         ++matchCount;
-                        eventCount += LORSeqChan.GetEffectEventCount;
+                        eventCount += LORSeqChan.EffectCount;
                     }
                 }
             }
@@ -689,7 +689,7 @@ namespace ZenteTro
 
         private string ReadPEFile()
         {
-            List<string> missingPropIds = new List<string>();
+            List<string> missingPropNames = new List<string>();
             List<string> warnings = new List<string>();
 
             UnsavedSEChanges = false;
@@ -771,7 +771,7 @@ namespace ZenteTro
                                         }
                                         else
                                         {
-                                            missingPropIds.Add(propName);                                           
+                                            missingPropNames.Add(propName);                                           
                                         }
                                     }
                                 }
@@ -785,9 +785,9 @@ namespace ZenteTro
             }
 
             if ( !HasPreview ) warnings.Add("Warning: no preview has been assigned to this sequence\nPlease select Sequence > Assign Preview from the menu to assign a preview.");
-            else if ( missingPropIds.Count > 0 )
+            else if ( missingPropNames.Count > 0 )
             {
-                warnings.Add("Warning: these props are in the sequence file but are not in the preview \"" + PreviewName + "\". The next time you save the sequence, data for these props will be removed: " + string.Join(", ", missingPropIds));
+                warnings.Add("Warning: these props are in the sequence file but are not in the preview \"" + PreviewName + "\". The next time you save the sequence, data for these props will be removed: " + string.Join(", ", missingPropNames));
                 UnsavedChanges = true;
             }
 
