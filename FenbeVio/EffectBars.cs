@@ -212,7 +212,7 @@ namespace FenbeVio
                     HSVValue Y_hsv = buffer.GetHSV(colorNum);
 
                     if (e_Highlight && (Y_ptr) % barheight == 0) Y_hsv.saturation = 0;
-                    if (e_Show_3D) Y_hsv.value *= (double)(barheight - (Y_ptr) % barheight - 1) / (double)barheight;
+                    if (e_Show_3D) Y_hsv.value *= (double)(barheight - (Y_ptr) % barheight - 1) / barheight;
 
                     switch (e_Direction)
                     {

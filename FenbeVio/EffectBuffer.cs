@@ -235,7 +235,7 @@ namespace FenbeVio
             {
                 m_AbsoluteTick = value;
                 long expectedTicks = ExpectedTicks;
-                m_TimeRatio = expectedTicks <= 0 || m_AbsoluteTick < 0 ? (double)0 : Math.Min((double)1, (double)EffectTick / (double)expectedTicks);
+                m_TimeRatio = expectedTicks <= 0 || m_AbsoluteTick < 0 ? (double)0 : Math.Min((double)1, (double)EffectTick / expectedTicks);
             }
         }
 

@@ -254,7 +254,7 @@ namespace FenbeVio
                             x1 = (x * x);
                             y1 = (y * y);
 
-                            z = Math.Abs((((double)x1 - y1) * Math.Sin(((double)time + ((double)x + y) * c1))));
+                            z = Math.Abs(((x1 - y1) * Math.Sin((time + ((double)x + y) * c1))));
 
                             n = (x * x + y * y);
 
@@ -287,7 +287,7 @@ namespace FenbeVio
                             x1 = ((x - ((double)columns / 2)) / y_calc);
                             y1 = ((y - ((double)rows / 2)) / y_calc);
 
-                            x_calc = (double)Math.Sqrt(x1 * x1 + y1 * y1);
+                            x_calc = Math.Sqrt(x1 * x1 + y1 * y1);
 
                             if (e_Chunks <= 1 || ((int)(x_calc * e_Chunks) % e_Skip != 0))
                             {
@@ -317,7 +317,7 @@ namespace FenbeVio
                             x1 = ((x - (columns / 2.0)) / (y_calc));
                             y1 = ((y - (rows / 2.0)) / (y_calc));
 
-                            x_calc = (double)(Math.Sin(x1) * Math.Cos(y1));
+                            x_calc = Math.Sin(x1) * Math.Cos(y1);
 
                             if (e_Chunks <= 1 || ((int)(x_calc * e_Chunks) % e_Skip != 0))
                             {
@@ -338,7 +338,7 @@ namespace FenbeVio
                     break;
 
                 case ButterflyStyle.corner:
-                    c2 = phi / (double)(rows * columns);
+                    c2 = phi / (rows * columns);
 
                     for (x = 0; x < columns; x++)
                     {
@@ -347,7 +347,7 @@ namespace FenbeVio
                             x1 = (x * x);
                             y1 = (y * y);
 
-                            z = Math.Abs((((double)x1 - y1) * Math.Sin(((double)time + ((double)x + y) * c2))));
+                            z = Math.Abs(((x1 - y1) * Math.Sin((time + ((double)x + y) * c2))));
 
                             n = (x * x + y * y);
 

@@ -103,8 +103,8 @@ namespace FenbeVio
             int numColumns = buffer.width;
 
             HSVValue hsvTemp = buffer.GetHSV(0);
-            double h = ((double)(numRows - 1) / 2.0);
-            double w = ((double)(numColumns - 1) / 2.0);
+            double h = ((numRows - 1) / 2.0);
+            double w = ((numColumns - 1) / 2.0);
 
             for (int x = 0; x < numColumns; ++x)
             {
@@ -115,7 +115,7 @@ namespace FenbeVio
                     switch (e_Horizontal_Fade)
                     {
                         case ColorWashHorizontal.left_to_right:
-                            hsv.value *= 1 - (1.0 * x / (double)numColumns);      // left to right dimming
+                            hsv.value *= 1 - (1.0 * x / numColumns);      // left to right dimming
                             break;
                         case ColorWashHorizontal.center_on:
                             hsv.value *= 1 - (w == 0 ? 0 : Math.Abs(w - x) / w);      // center fade out
@@ -124,14 +124,14 @@ namespace FenbeVio
                             hsv.value *= (w == 0 ? 0 : Math.Abs(w - x) / w);      // center fade in
                             break;
                         case ColorWashHorizontal.right_to_left:
-                            hsv.value *= (double)x / (double)numColumns;      // right to left dimming
+                            hsv.value *= (double)x / numColumns;      // right to left dimming
                             break;
                     }
 
                     switch (e_Vertical_Fade)
                     {
                         case ColorWashVertical.top_to_bottom:
-                            hsv.value *= (double)y / (double)numRows;      // top to bottom dimming
+                            hsv.value *= (double)y / numRows;      // top to bottom dimming
                             break;
                         case ColorWashVertical.center_on:
                             hsv.value *= 1 - (h == 0 ? 0 : Math.Abs(h - y) / h);      // center fade out
@@ -140,7 +140,7 @@ namespace FenbeVio
                             hsv.value *= (h == 0 ? 0 : Math.Abs(h - y) / h);      // center fade in
                             break;
                         case ColorWashVertical.bottom_to_top:
-                            hsv.value *= ( 1.0 - (1.0 * y / (double)numRows) );      // lower adjusted up fading
+                            hsv.value *= ( 1.0 - (1.0 * y / numRows) );      // lower adjusted up fading
                             break;
                     }
                     buffer.SetHSV(x, y, hsv);

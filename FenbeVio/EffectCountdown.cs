@@ -81,7 +81,7 @@ namespace FenbeVio
                 last_Seconds_To_Count = e_Seconds_To_Count;
             }
 
-            int ticksPerSec = 1000 / (int)TimerMilliseconds;
+            int ticksPerSec = 1000 / TimerMilliseconds;
             int timeLeft = (int)e_Seconds_To_Count * ticksPerSec
                 - (int)(buffer.EffectTick - countdown_start_ticks);
             int seconds = Math.Max(0, (timeLeft + ticksPerSec - 1) / ticksPerSec);

@@ -98,7 +98,7 @@ namespace FenbeVio
             int swagMax;
             int height = buffer.height;
             int width = buffer.width;
-            int repeat_count = (1000 / (int)TimerMilliseconds) * 10; // base repeat time on 10 seconds
+            int repeat_count = (1000 / TimerMilliseconds) * 10; // base repeat time on 10 seconds
 
             buffer.Clear();
 
@@ -111,11 +111,11 @@ namespace FenbeVio
                 case CurtainEdge.middle:
                 case CurtainEdge.bottom:
                     swagMax = width > 1 ? e_Swag_Width * height / 40 : 0;
-                    denom = (double)(width - 1) / (double)(swagMax * swagMax);
+                    denom = (double)(width - 1) / (swagMax * swagMax);
                     break;
                 default:
                     swagMax = height > 1 ? e_Swag_Width * width / 40 : 0;
-                    denom = (double)(height - 1) / (double)(swagMax * swagMax);
+                    denom = (double)(height - 1) / (swagMax * swagMax);
                     break;
             }
 

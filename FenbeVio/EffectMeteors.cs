@@ -347,7 +347,7 @@ namespace FenbeVio {
                         }
                     }
                     double angle = (mc.y / 5.0) + (MeteorCnt / 100.0);
-                    int offsetx = (int)(e_Swirl_Intensity * ((double)(BufferWi) / 80.0) * Math.Sin(angle));
+                    int offsetx = (int)(e_Swirl_Intensity * (BufferWi / 80.0) * Math.Sin(angle));
                     int swirlx = mc.x + offsetx;
                     int ytc = mc.y + yt;
 

@@ -205,7 +205,7 @@ namespace FenbeVio
                 // find the maximum width change (barWid minus stripeWid)
                 double thicknessMaxChange = barWd - stripeWd;
                 double modulationPercent =
-                    (Math.Sin((double)buffer.EffectTick / (double)(17 - e_Thickness_Change)) / 2.0) + 0.5;
+                    (Math.Sin((double)buffer.EffectTick / (17 - e_Thickness_Change)) / 2.0) + 0.5;
                 stripeWd += (int)(thicknessMaxChange * modulationPercent);
             }
 
@@ -225,7 +225,7 @@ namespace FenbeVio
                     {
                         int cx = (int)((cdraw + (long)(y * tanAngle)) % wd);
                         if (cx < 0) cx += wd;
-                        if (e_Blend) drawColor = buffer.GetMultiColorBlend((double)(ht - y - 1) / (double)ht, false);
+                        if (e_Blend) drawColor = buffer.GetMultiColorBlend((double)(ht - y - 1) / ht, false);
                         if (e_Show_3D)
                         {
                             HSVValue hsvColor = ColorUtils.Color2HSV(drawColor);
