@@ -262,7 +262,7 @@ namespace FenbeVio
 
                             if (e_Chunks <= 1 || ((int)(x_calc * e_Chunks) % e_Skip != 0))
                             {
-                                if ((int)e_Colors == 0) // rainbow
+                                if (e_Colors == ButterflyColors.rainbow) // rainbow
                                 {
                                     buffer.SetHue(x, y, x_calc + offset);
                                 }
@@ -291,7 +291,7 @@ namespace FenbeVio
 
                             if (e_Chunks <= 1 || ((int)(x_calc * e_Chunks) % e_Skip != 0))
                             {
-                                if ((int)e_Colors == 0) // rainbow
+                                if (e_Colors == ButterflyColors.rainbow) // rainbow
                                 {
                                     buffer.SetHue(x, y, x_calc + offset);
                                 }
@@ -321,7 +321,7 @@ namespace FenbeVio
 
                             if (e_Chunks <= 1 || ((int)(x_calc * e_Chunks) % e_Skip != 0))
                             {
-                                if ((int)e_Colors == 0) // rainbow
+                                if (e_Colors == ButterflyColors.rainbow) // rainbow
                                 {
                                     buffer.SetHue(x, y, x_calc + offset);
                                 }
@@ -355,7 +355,7 @@ namespace FenbeVio
 
                             if (e_Chunks <= 1 || ((int)(x_calc * e_Chunks) % e_Skip != 0))
                             {
-                                if ((int)e_Colors == 0) // rainbow
+                                if (e_Colors == ButterflyColors.rainbow) // rainbow
                                 {
                                     buffer.SetHue(x, y, x_calc + offset);
                                 }

@@ -192,7 +192,7 @@ namespace FenbeVio
             int stripeWd = barWd * e_Thickness / 100 + 1;
 
             // offset for animation
-            long offset = (long)state * ((int)e_Direction == 0 ? 1 : -1) / 10;
+            long offset = (long)state * (e_Direction == SpiralDirection.left_to_right ? 1 : -1) / 10;
 
             // top-to-bottom shift
             double tanAngle = Math.Tan(e_Rotation / 80.0);
