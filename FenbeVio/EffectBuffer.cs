@@ -304,7 +304,7 @@ namespace FenbeVio
         // returns a random number within the bounds supplied (regardless of order)
         public double RandomRange(double num1, double num2)
         {
-            double maxV, minV, r;
+            double maxV, minV;
             if (num1 < num2)
             {
                 minV = num1;
@@ -315,8 +315,7 @@ namespace FenbeVio
                 minV = num2;
                 maxV = num1;
             }
-            r = (random.NextDouble() * (maxV - minV)) + minV;
-            return r;
+            return (random.NextDouble() * (maxV - minV)) + minV;
         }
 
         public HSVValue GetRandomHue()

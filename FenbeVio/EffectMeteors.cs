@@ -280,8 +280,7 @@ namespace FenbeVio {
                     }
                 }
                 mrc.distance -= mspeed;
-                double angstep = e_Swirl_Intensity * 0.01;
-                mrc.angle += angstep;
+                mrc.angle += e_Swirl_Intensity * 0.01;
             }
             meteorsRadial.RemoveAll(item => item.distance < -TailLength);
         }
@@ -310,8 +309,7 @@ namespace FenbeVio {
                     }
                 }
                 mrc.distance += mspeed;
-                double angstep = e_Swirl_Intensity * 0.01;
-                mrc.angle += angstep;
+                mrc.angle += e_Swirl_Intensity * 0.01;
                 mrc.cnt += 1;
             }
             meteorsRadial.RemoveAll(item => item.distance > halfdiag + TailLength);
