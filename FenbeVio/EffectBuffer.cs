@@ -27,9 +27,9 @@ namespace FenbeVio
 
         public void SetHue(int x, int y, double newHue)
         {
-            double rgb = (newHue - Math.Floor(newHue)) * 6;   // hue wraps around: 0..1
-            int section= (int)rgb;
-            double fraction = rgb - section;
+            double scaledHue = (newHue - Math.Floor(newHue)) * 6;   // hue wraps around: 0..1
+            int section= (int)scaledHue;
+            double fraction = scaledHue - section;
             byte fractionByte = (byte)(fraction * 256);
             byte fractionByte_c = (byte)(255 - fractionByte);
 
@@ -289,10 +289,10 @@ namespace FenbeVio
             if (n >= 1) n = 0.99999;
             if (n < 0) n = 0;
             double scaled = n * (count - (circular ? 0 : 1));
-            int i1i = (int)scaled;
-            Color c1 = GetColor(i1i);
-            Color c2 = GetColor((i1i + 1) % count);
-            double c2ratio = scaled - i1i;
+            int index1 = (int)scaled;
+            Color c1 = GetColor(index1);
+            Color c2 = GetColor((index1 + 1) % count);
+            double c2ratio = scaled - index1;
             return ColorUtils.Get2ColorBlend(c1, c2, c2ratio);
         }
 
