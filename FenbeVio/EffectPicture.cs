@@ -169,10 +169,10 @@ namespace FenbeVio {
                 if (imageLoaded) {
                     string actualFile = e_Picture_File;
                     IsFileSequence = false;
-                    int extLen = e_Picture_File.LastIndexOf(".");
-                    if (extLen > 0) {
-                        string ext = e_Picture_File.Substring(extLen);
-                        string nameSansExt = e_Picture_File.Substring(0, extLen);
+                    int dotIndex = e_Picture_File.LastIndexOf(".");
+                    if (dotIndex > 0) {
+                        string ext = e_Picture_File.Substring(dotIndex);
+                        string nameSansExt = e_Picture_File.Substring(0, dotIndex);
                         if (nameSansExt.EndsWith("-1")) {
                             IsFileSequence = true;
                             FileSequenceNum = fileChanged ? 1 : FileSequenceNum + 1;
