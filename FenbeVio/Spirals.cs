@@ -50,9 +50,9 @@ namespace FenbeVio
             if (data.Length > 0) e_Palette_Repeat = Convert.ToInt32(data[0]);
             if (data.Length > 1)
             {
-                SpiralDirection tmpInt;
-                Enum.TryParse(data[1], out tmpInt);
-                e_Direction = tmpInt;
+                SpiralDirection tmpDirection;
+                Enum.TryParse(data[1], out tmpDirection);
+                e_Direction = tmpDirection;
             }
             if (data.Length > 2) e_Rotation = Convert.ToInt32(data[2]);
             if (data.Length > 3) e_Thickness = Convert.ToInt32(data[3]);
@@ -183,10 +183,10 @@ namespace FenbeVio
             int colorCount = buffer.ColorCount;
 
             // e_Palette_Repeat of how many times we go through the color array
-            int colorCount2 = colorCount * e_Palette_Repeat;
+            int barCount = colorCount * e_Palette_Repeat;
 
             // width of bar of one color
-            int barWd = wd / colorCount2;
+            int barWd = wd / barCount;
 
             // width of a stripe being drawn
             int stripeWd = barWd * e_Thickness / 100 + 1;
@@ -211,7 +211,7 @@ namespace FenbeVio
 
             Color drawColor;
             
-            for (int i = 0; i < colorCount2; i++)
+            for (int i = 0; i < barCount; i++)
             {
                 // draw the stripes
                 long cbase = offset + i * barWd;
