@@ -8,24 +8,24 @@ namespace FenbeVio
     {
         class SnowflakeClass
         {
-            public double dx;
-            public double dy;
+            public double xPos;
+            public double yPos;
             public double delta_angle;
             public int flaketype;
 
             public int x
             {
-                get { return Convert.ToInt32(dx); }
+                get { return Convert.ToInt32(xPos); }
             }
             public int y
             {
-                get { return Convert.ToInt32(dy); }
+                get { return Convert.ToInt32(yPos); }
             }
 
             public SnowflakeClass(int newX, int newY, int newType, int sign)
             {
-                dx = newX;
-                dy = newY;
+                xPos = newX;
+                yPos = newY;
                 flaketype = newType;
                 delta_angle = sign * 0.6;
             }
@@ -137,26 +137,26 @@ namespace FenbeVio
 
             double angle = Math.PI * e_Direction / 20.0;
 
-            double dy = ht;
+            double nextY = ht;
 
             for (int i = 0; i < FlakeList.Count; i++)
             {
                 double curr_angle = angle + FlakeList[i].delta_angle * (50 - e_Speed) / 50.0;
 
-                FlakeList[i].dx += e_Speed / 20.0 * 2 * Math.Sin(curr_angle);
-                FlakeList[i].dy -= e_Speed / 20.0 * (Math.Cos(curr_angle) + 1);
+                FlakeList[i].xPos += e_Speed / 20.0 * 2 * Math.Sin(curr_angle);
+                FlakeList[i].yPos -= e_Speed / 20.0 * (Math.Cos(curr_angle) + 1);
 
                 // regenerate snow flake that has floated below the bottom of the display.
-                if (FlakeList[i].dy < 0)
+                if (FlakeList[i].yPos < 0)
                 {
-                    FlakeList[i].dx = random.Next(wd);
-                    FlakeList[i].dy = dy;
-                    dy++; // bump y value up for next snowflake, that way they come down one at a time instead of bunches
+                    FlakeList[i].xPos = random.Next(wd);
+                    FlakeList[i].yPos = nextY;
+                    nextY++; // bump y value up for next snowflake, that way they come down one at a time instead of bunches
                 }
 
                 // wrap x values also
-                if (FlakeList[i].dx < 0) FlakeList[i].dx += wd;
-                if (FlakeList[i].dx > wd) FlakeList[i].dx -= wd;
+                if (FlakeList[i].xPos < 0) FlakeList[i].xPos += wd;
+                if (FlakeList[i].xPos > wd) FlakeList[i].xPos -= wd;
 
                 DrawFlake(FlakeList[i]);
             }
