@@ -30,14 +30,13 @@ namespace SelroVo
                 }
                 SESequenceClass.TimingGrid timingGrid = m_seq.TimingGrid(selectedTimingIdx);
                 int idx = timingGrid.FindClosestTimingIndex(m_TimingMarkDragStart, m_seq.TotalCentiseconds);
-                bool success = m_seq.MoveTimingMark(selectedTimingIdx, idx, newVal);
-                if (success)
+                if (m_seq.MoveTimingMark(selectedTimingIdx, idx, newVal))
                 {
                     ClearSelection();
                 }
                 else
                 {
-                    MessageBox.Show((IWin32Window)this, "Cannot move one timing mark over another one", "Timing Mark Error",
+                    MessageBox.Show(this, "Cannot move one timing mark over another one", "Timing Mark Error",
                                                 MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
             }
@@ -267,26 +266,26 @@ namespace SelroVo
         }
         private void SelectColumn()
         {
-            int propCount = PropCount() - 1;
-            if (!SelectionIsValid() || propCount < 0)
+            int lastPropIdx = PropCount() - 1;
+            if (!SelectionIsValid() || lastPropIdx < 0)
             {
                 return;
             }
             if (m_GridProps[0].SequencedByPixelEditor)
             {
-                while (!m_GridProps[propCount].SequencedByPixelEditor)
+                while (!m_GridProps[lastPropIdx].SequencedByPixelEditor)
                 {
-                    propCount--;
+                    lastPropIdx--;
                 }
             }
             if (m_selectStartPropIdx <= m_selectEndPropIdx)
             {
                 m_selectStartPropIdx = 0;
-                m_selectEndPropIdx = propCount;
+                m_selectEndPropIdx = lastPropIdx;
             }
             else
             {
-                m_selectStartPropIdx = propCount;
+                m_selectStartPropIdx = lastPropIdx;
                 m_selectEndPropIdx = 0;
             }
             glControlGrid.Invalidate();
@@ -540,23 +539,23 @@ namespace SelroVo
             bool pasteTimingPartial;
             m_seq.FindTimingIndex(selectedTimingIdx, startTime, out pasteTiming, out pasteTimingPartial);
             String[] ClipRows = Clipboard.GetText().Split('\n');
-            int c1 = 0;
-            int r1 = startPropIdx;
-            int c3 = -1;  // end time of the last cell pasted
-            int r2 = Math.Min(PropCount()-1, Math.Max(endPropIdx, startPropIdx + ClipRows.Length - 1));
+            int clipRowIdx = 0;
+            int propIdx = startPropIdx;
+            int pastedEnd = -1;  // end time of the last cell pasted
+            int lastPropIdx = Math.Min(PropCount()-1, Math.Max(endPropIdx, startPropIdx + ClipRows.Length - 1));
             int maxTiming = m_seq.TimingCount(selectedTimingIdx);
             PasteMode mode = CurrentPasteMode();
             using (m_seq.StartTransaction(""))
-                while (ClipRows[c1].Length > 0 && r1 <= r2)
+                while (ClipRows[clipRowIdx].Length > 0 && propIdx <= lastPropIdx)
                 {
-                    SeqEventCollectionPE pe = ListBoxProps.Items[r1] as SeqEventCollectionPE;
+                    SeqEventCollectionPE pe = ListBoxProps.Items[propIdx] as SeqEventCollectionPE;
                     if (pe != null)
                     {
-                        String[] col = ClipRows[c1].Split('\t');
+                        String[] col = ClipRows[clipRowIdx].Split('\t');
                         switch (mode)
                         {
                             case PasteMode.PasteByCell:
-                                int col2 = 0;
+                                int colIdx = 0;
                                 int cellCount = 0;
                                 int cellEnd;
                                 int i = startTime;
@@ -565,14 +564,14 @@ namespace SelroVo
                                 {
                                     cellIdx++;
                                     cellEnd = m_seq.StartCentisecond(selectedTimingIdx, cellIdx);
-                                    pe.PasteCell(i, cellEnd, col[col2], false);
+                                    pe.PasteCell(i, cellEnd, col[colIdx], false);
                                     i = cellEnd;
-                                    col2 = (col2 + 1) % col.Length;
+                                    colIdx = (colIdx + 1) % col.Length;
                                     cellCount++;
                                 }
                                 if (cellCount > 0)
                                 {
-                                    c3 = i;
+                                    pastedEnd = i;
                                 }
                                 break;
                             case PasteMode.PasteByTime:
@@ -595,14 +594,14 @@ namespace SelroVo
                                 break;
                         }
 
-                        c1 = (c1 + 1) % ClipRows.Length;
+                        clipRowIdx = (clipRowIdx + 1) % ClipRows.Length;
                     }
-                    r1++;
+                    propIdx++;
                 }
-            if (c3 > 0)
+            if (pastedEnd > 0)
             {
-                m_selectEndTime = c3;
-                m_selectEndPropIdx = r1 - 1;
+                m_selectEndTime = pastedEnd;
+                m_selectEndPropIdx = propIdx - 1;
             }
             glControlGrid.Invalidate();
             CalcIntensityData.BackgroundCalc(m_seq);
@@ -616,7 +615,7 @@ namespace SelroVo
         {
             if (!m_seq.HasPreview)
             {
-                MessageBox.Show((IWin32Window)this, "You must assign a preview first.", "Warning",
+                MessageBox.Show(this, "You must assign a preview first.", "Warning",
                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
             }
@@ -645,7 +644,7 @@ namespace SelroVo
             }
             long expectedTicks = m_CurrentEffect.expectedTicks;
             m_EffectDialog.LoadEffect(m_CurrentEffectString, expectedTicks);
-            if (m_EffectDialog.ShowDialog((IWin32Window)this) == DialogResult.Cancel)
+            if (m_EffectDialog.ShowDialog(this) == DialogResult.Cancel)
             {
                 return false;
             }
