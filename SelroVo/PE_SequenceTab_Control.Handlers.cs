@@ -73,11 +73,11 @@ namespace SelroVo
         private void glControlGrid_DragDrop(object sender, DragEventArgs e)
         {
             Point point = glControlGrid.PointToClient(new Point(e.X, e.Y));
-            int floatrow = point.Y / ListBoxProps.ItemHeight;
+            int visibleRow = point.Y / ListBoxProps.ItemHeight;
             int rows = VisiblePropCount();
-            if (floatrow >= 0 && floatrow < rows)
+            if (visibleRow >= 0 && visibleRow < rows)
             {
-                int rowidx = floatrow + ListBoxProps.TopIndex;
+                int rowidx = visibleRow + ListBoxProps.TopIndex;
                 if (rowidx < ListBoxProps.Items.Count)
                 {
                     int idx = toolStripComboBoxTimingGrid.SelectedIndex;

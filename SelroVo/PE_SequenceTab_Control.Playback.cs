@@ -104,11 +104,11 @@ public partial class PE_SequenceTab_Control : UserControl
                     }
                     else if (ps == WMPPlayState.wmppsPlaying)
                     {
-                        int tmp = Seconds2Tick(m_PlaybackDialog.PlayerTime);
+                        int playerTick = Seconds2Tick(m_PlaybackDialog.PlayerTime);
 
-                        if (tmp >= m_CurrentTick)
+                        if (playerTick >= m_CurrentTick)
                         {
-                            m_CurrentTick = tmp;
+                            m_CurrentTick = playerTick;
                         }
 
                     }
@@ -165,9 +165,9 @@ public partial class PE_SequenceTab_Control : UserControl
             {
                 //wide rectangle described by square
                 //solve for number of columns to draw
-                int numcolmns = (int)((double)ctrlSize.Width / (sqrWidth / sqrHeight) / 75d / m_seq.Preview.AspectRatio) + 1;
+                int numcolumns = (int)((double)ctrlSize.Width / (sqrWidth / sqrHeight) / 75d / m_seq.Preview.AspectRatio) + 1;
 
-                v.Width = sqrWidth * numcolmns;
+                v.Width = sqrWidth * numcolumns;
                 v.Height = -Math.Min(sqrHeight * ctrlSize.Height / 20f,
                                     v.Width * ctrlSize.Height / ctrlSize.Width * (float)m_seq.Preview.AspectRatio);
             }
@@ -181,7 +181,7 @@ public partial class PE_SequenceTab_Control : UserControl
             rgbEffectsMixClass ec = new rgbEffectsMixClass(iPropOrGroup);
             RectangleF tmp = new RectangleF();
             RectangleF cur = new RectangleF();
-            RectangleF wayCur = new RectangleF();
+            RectangleF playingRect = new RectangleF();
             tmp.Y = 0;
             tmp.Width = v.Width / ctrlSize.Width;
             tmp.Height = -v.Height / ctrlSize.Height;
@@ -210,10 +210,10 @@ public partial class PE_SequenceTab_Control : UserControl
 
                     if (list[listCount] == m_CurrentEffectString && PlayItem == m_CurrentEffect)
                     {
-                        wayCur.X = v.Left + tmp.X;
-                        wayCur.Y = v.Top + tmp.Y;
-                        wayCur.Width = sqrWidth;
-                        wayCur.Height = -sqrHeight;
+                        playingRect.X = v.Left + tmp.X;
+                        playingRect.Y = v.Top + tmp.Y;
+                        playingRect.Width = sqrWidth;
+                        playingRect.Height = -sqrHeight;
                     }
 
                     int screenX = (int)(tmp.X * ctrlSize.Width / v.Width);
@@ -245,17 +245,17 @@ public partial class PE_SequenceTab_Control : UserControl
             }
             GL.End();
 
-            if (wayCur.Width > 0)
+            if (playingRect.Width > 0)
             {
                 GL.Color3(Color.Yellow);
                 GL.LineWidth(3);
                 GL.LineStipple(1, (short)0x0F0F);
                 GL.Enable(EnableCap.LineStipple);
                 GL.Begin(PrimitiveType.LineLoop);
-                GL.Vertex2(wayCur.Left, wayCur.Top);
-                GL.Vertex2(wayCur.Right, wayCur.Top);
-                GL.Vertex2(wayCur.Right, wayCur.Bottom);
-                GL.Vertex2(wayCur.Left, wayCur.Bottom);
+                GL.Vertex2(playingRect.Left, playingRect.Top);
+                GL.Vertex2(playingRect.Right, playingRect.Top);
+                GL.Vertex2(playingRect.Right, playingRect.Bottom);
+                GL.Vertex2(playingRect.Left, playingRect.Bottom);
                 GL.End();
                 GL.Disable(EnableCap.LineStipple);
             }
@@ -354,7 +354,7 @@ public partial class PE_SequenceTab_Control : UserControl
             {
                 m_PlaybackDialog.PlaybackFile = m_seq.MusicFilename;
                 m_PlaybackDialog.PlayerTime = (double)m_CurrentTick
-                                        * (double)EffectBaseClass.TimerMilliseconds
+                                        * EffectBaseClass.TimerMilliseconds
                                         / 1000d;
             }
             PlayState = PlayStateEnum.Playing;
@@ -390,7 +390,7 @@ public partial class PE_SequenceTab_Control : UserControl
             int startRow, startCol, endRow, endCol;
             OrderSelectionParms(out startCol, out endCol, out startRow, out endRow);
             string effect;
-            int rowIndex, evtEnumerator;
+            int eventStart, eventEnd;
 
             SeqEventCollectionPE trackColl = ListBoxProps.Items[ListBoxProps.SelectedIndex] as SeqEventCollectionPE;
             if (trackColl == null)
@@ -398,12 +398,12 @@ public partial class PE_SequenceTab_Control : UserControl
                 return;
             }
 
-            if (trackColl.GetEffectBoundary(startCol, endCol, out effect, out rowIndex, out evtEnumerator))
+            if (trackColl.GetEffectBoundary(startCol, endCol, out effect, out eventStart, out eventEnd))
             {
-                SetCurrentEffect(trackColl.PropOrGroup, effect, ((evtEnumerator - rowIndex) / EffectBaseClass.TimerCSec));
+                SetCurrentEffect(trackColl.PropOrGroup, effect, ((eventEnd - eventStart) / EffectBaseClass.TimerCSec));
                 PlayItem = m_CurrentEffect;
-                m_selectStartTime = rowIndex;
-                m_selectEndTime = evtEnumerator;
+                m_selectStartTime = eventStart;
+                m_selectEndTime = eventEnd;
                 glControlGrid.Invalidate();
             }
             else
@@ -740,15 +740,15 @@ public partial class PE_SequenceTab_Control : UserControl
         {
             StopPlayback();
             List<SequencePropPE> seqPropsWithChannels;
-            using (FormSEChannelMigration feocm = new FormSEChannelMigration())
+            using (FormSEChannelMigration dialog = new FormSEChannelMigration())
             {
-                feocm.StartPosition = FormStartPosition.CenterParent;
-                feocm.SetSequence(m_seq);
-                if (feocm.ShowDialog(this) != DialogResult.OK)
+                dialog.StartPosition = FormStartPosition.CenterParent;
+                dialog.SetSequence(m_seq);
+                if (dialog.ShowDialog(this) != DialogResult.OK)
                 {
                     return;
                 }
-                seqPropsWithChannels = feocm.GetCheckedSeqProps();
+                seqPropsWithChannels = dialog.GetCheckedSeqProps();
             }
 
             string errorString;
@@ -780,15 +780,15 @@ public partial class PE_SequenceTab_Control : UserControl
         {
             StopPlayback();
             List<SequencePropPE> seqPropsWithChannels;
-            using (FormSEChannelDelete feocd = new FormSEChannelDelete())
+            using (FormSEChannelDelete dialog = new FormSEChannelDelete())
             {
-                feocd.StartPosition = FormStartPosition.CenterParent;
-                feocd.SetSequence(m_seq);
-                if (feocd.ShowDialog(this) != DialogResult.OK)
+                dialog.StartPosition = FormStartPosition.CenterParent;
+                dialog.SetSequence(m_seq);
+                if (dialog.ShowDialog(this) != DialogResult.OK)
                 {
                     return;
                 }
-                seqPropsWithChannels = feocd.GetCheckedSeqProps();
+                seqPropsWithChannels = dialog.GetCheckedSeqProps();
             }
 
             string backupLocation = String.Empty;
