@@ -53,7 +53,7 @@ namespace SelroVo
                             {
                                 byte intens = seqprop.GetCompositeIntensity(Chan, tick);
                                 Chan++;
-                                float fIntens = ((float)intens) / 255.0f;
+                                float fIntens = intens / 255.0f;
                                 colorList.Add(ColorUtils.Darken(prop.TraditionalColorList[i], fIntens));
                                 if (sendLightingCommands)
                                 {
@@ -64,7 +64,7 @@ namespace SelroVo
                         case PropTraditionalType.Strobe:
                             byte theIntensity = seqprop.GetCompositeIntensity(Chan, tick);
                             Chan++;
-                            float floatIntensity = ((float)theIntensity) / 255.0f;
+                            float floatIntensity = theIntensity / 255.0f;
                             for (int i = 0; i < prop.TraditionalColorList.Count; i++)
                             {
                                 colorList.Add(ColorUtils.Darken(prop.TraditionalColorList[i], floatIntensity));
@@ -380,8 +380,8 @@ namespace SelroVo
                     xventilation += (height - width) / 2;
 
                 // size of each real pixel.. so they don't overlap
-                sizeAndOffset.Width = (float)(width + xventilation * 2) * (float)PropOrGroup.EffectBulbSize / ctrlSize.Width;
-                sizeAndOffset.Height = (float)(height + yventilation * 2) * (float)PropOrGroup.EffectBulbSize / ctrlSize.Height;
+                sizeAndOffset.Width = (float)(width + xventilation * 2) * PropOrGroup.EffectBulbSize / ctrlSize.Width;
+                sizeAndOffset.Height = (float)(height + yventilation * 2) * PropOrGroup.EffectBulbSize / ctrlSize.Height;
 
                 GL.Ortho(left - xventilation, right + xventilation, bottom - yventilation, top + yventilation, -1, 1);
             }
