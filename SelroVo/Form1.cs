@@ -917,7 +917,7 @@ namespace SelroVo
                             CurrentSeqTabCtl.PlayEffect(m_LastEffect);
                             glControl1.Invalidate();
                             // start the drag drop of the effect
-                            glControl1.DoDragDrop((object)m_LastEffect, DragDropEffects.Copy);
+                            glControl1.DoDragDrop(m_LastEffect, DragDropEffects.Copy);
                             break;
                         case MouseButtons.Right:
                             contextMenuStrip1.Show(glControl1, e.Location);
