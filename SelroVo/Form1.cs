@@ -258,10 +258,8 @@ namespace SelroVo
             {
                 if (seq.PEBackupExists())
                 {
-                    bool restore =
-                        MessageBox.Show("Unable to read: " + seq.PEXmlFilename + "\n" +
-                            "Restore from backup copy?", "Error", MessageBoxButtons.YesNo, MessageBoxIcon.Error) == DialogResult.Yes;
-                    if (restore)
+                    if (MessageBox.Show("Unable to read: " + seq.PEXmlFilename + "\n" +
+                            "Restore from backup copy?", "Error", MessageBoxButtons.YesNo, MessageBoxIcon.Error) == DialogResult.Yes)
                     {
                         try
                         {
