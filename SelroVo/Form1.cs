@@ -633,8 +633,7 @@ namespace SelroVo
         {
             GLControl glControl = (GLControl)sender;
             string glcontrolname = glControl.Name;
-            string instancer = glcontrolname.Substring(glcontrolname.Length - 1);
-            int loadnumber = Convert.ToInt32(instancer) - 1;
+            int loadnumber = Convert.ToInt32(glcontrolname.Substring(glcontrolname.Length - 1)) - 1;
             GL_loaded[loadnumber] = true;
             glControl.MakeCurrent();
             GL.ClearColor(Color.Black);
